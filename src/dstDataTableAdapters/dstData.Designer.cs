@@ -1,0 +1,6 @@
+namespace RALTAVEL.dstDataTableAdapters {
+    
+    
+    public class dstData {
+    }
+}
