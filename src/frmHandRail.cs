@@ -9,7 +9,7 @@ namespace RALTAVEL
     public partial class frmHandRail : Form
     {
         //绑定主程序窗口
-        frmMainPE MainFrmPE = null;
+        frmMain MainFrmPE = null;
         //编辑判定开关
         public bool bEdit = false;
 
@@ -21,7 +21,7 @@ namespace RALTAVEL
         {
             InitializeComponent();
         }
-        public frmHandRail(frmMainPE pMainFrm)
+        public frmHandRail(frmMain pMainFrm)
         {
             MainFrmPE = pMainFrm;
             InitializeComponent();

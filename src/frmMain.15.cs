@@ -1,4 +1,3 @@
-using RALTAVEL.help;
 using Microsoft.Reporting.WinForms;
 using System;
 using System.Drawing;

@@ -557,7 +557,6 @@ namespace RALTAVEL
             }
         }
         
-        public delegate void DelegateWithoutParameter();
         /// <summary>
         /// Same read chain as UploadConfiguration, but into psD and without the detect zones. When
         /// no boundary is left, it switches to mode 60, requests the status, then applies psD on

@@ -56,8 +56,6 @@ namespace RALTAVEL
         }
 
         //自定义添加的事件
-        public delegate void DelegateWithoutParameter();
-        public delegate bool DelegateWithReturnValue();
 
         public delegate void myDedegateControl();
 

@@ -712,9 +712,6 @@ namespace RALTAVEL
 
         #region 拖拉扫描仪
 
-        public PointF pNext = new PointF();
-        private PointF pNow = new PointF();
-        public int iNext;
 
 
 

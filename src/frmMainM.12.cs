@@ -57,8 +57,6 @@ namespace RALTAVEL
 
         //声明委托：用作线程实体过程的委托（无参无返回值类型）
         public delegate void myDedegateControl();
-        public delegate void DelegateWithoutParameter();
-        public delegate bool DelegateWithReturnValue();
         //定义无参、无返回值委托与有返回值委托
         private delegate bool IncreaseHandle(int nValue);
         private delegate void ChangeTitleHandle(string nValue); 

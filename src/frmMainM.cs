@@ -331,11 +331,6 @@ namespace RALTAVEL
         string[] sIpGateWayOri;
         object oSyn = new object();
 
-        public struct Adminuser
-        {
-            public string userName;
-            public string msg;
-        }
         public Adminuser aduser = new Adminuser();
        
         //将管理员数据写入文件

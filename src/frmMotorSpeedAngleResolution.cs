@@ -13,13 +13,13 @@ namespace RALTAVEL
         /// Shared parent form. Every read and write of MotorSpeed and AngleResolution goes through
         /// its devicePars, so this form keeps no copy of its own.
         /// </summary>
-        frmMainPE fppe;
+        frmMain fppe;
 
         /// <summary>
         /// Assign frmParent before initialTool runs, because initialTool reads fppe.ps.devicePars.
         /// InitializeComponent must also run first, or the combo boxes are still null.
         /// </summary>
-        public frmMotorSpeedAngleResolution(frmMainPE frmParent)
+        public frmMotorSpeedAngleResolution(frmMain frmParent)
         {
             fppe = frmParent;
             InitializeComponent();
