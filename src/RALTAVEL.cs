@@ -110,3 +110,88 @@ namespace Draretra
         TimeOut
     }
 }
+
+namespace RALTAVEL
+{
+    //frmMain 的工作模式（ps.WorkMode）：1 一级保护一级警告区，2 两级保护一级警告区
+    public enum WorkMode
+    {
+        EdgeMonitorMode = 1,
+        AreaMonitorMode = 2
+    }
+
+    /// <summary>
+    /// The same two work modes as int constants, compared with ps.WorkMode without a cast.
+    /// </summary>
+    public static class WORKMODE
+    {
+        public const int _HEAD_TAIL = 1;
+        public const int _ALONG_LINE = 2;
+    }
+
+    //frmMain 的绘图工具（iToolType）
+    public enum ToolType
+    {
+        ControlArea = 2,
+        DrawHandRail = 6,
+        ProtectRectangle = 7
+    }
+
+    //frmMainM 的绘图工具（iToolType）
+    public enum Tools
+    {
+        移动 = 5
+    }
+
+    //当前编辑的区域（iFieldSelected）
+    public enum FieldType
+    {
+        PROTECT_FIELD = 0,
+        ALARM_FIELD = 1
+    }
+
+    //复位方式（ps.restart.RestartLocal）
+    public enum RestartType
+    {
+        ManualRestart = 0,
+        AutoRestart = 1
+    }
+
+    //雨雾模式（ps.RainFogMode），GetConfiguration 把 1 显示为关闭
+    public enum RainFogMode
+    {
+        RainFogAnti = 0,
+        NormalEnvironment = 1
+    }
+
+    //frmMain 的通信模式（iCommunictionMode）
+    public enum send_str
+    {
+        ReadSmudgeThreshold = 19,
+        ReadScanDataContinuously = 28
+    }
+
+    //frmMainM 的通信方式（iCommunicationSelection）：0 串口，1 以太网
+    public enum CommunicationSelection
+    {
+        UDP = 1
+    }
+
+    /// <summary>
+    /// frmMainM's iCommunictionMode values as InitTools reads them: 0 offline, 1 connecting,
+    /// 2 the connected idle mode, 3 what tspScanContour_Click sets to scan, the UDP scan of
+    /// btnUDPCONNECT_Click and 100 the disconnect. 25 to 27 are states that no sender enters.
+    /// </summary>
+    public enum CommunictionMode
+    {
+        离线 = 0,
+        在线离线消息处理 = 1,
+        串口正常通讯 = 2,
+        开始扫描 = 3,
+        以太网扫描 = (int)Program.Radar_Action_Code.RADAR_VIEW_DATA,
+        停止扫描 = 25,
+        网络测试 = 26,
+        理还数据 = 27,
+        断开串口数据流 = 100
+    }
+}
