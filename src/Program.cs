@@ -716,7 +716,7 @@ namespace RALTAVEL
                                     // inside a range stay in the string as '\0' characters and
                                     // take part in the model comparisons below.
                                     ModelNumber = "";
-                                    for (int i = 0; i < 10; i++) ModelNumber += ((char)tcpFrame.Data[i]).ToString();
+                                    for (int i = 0; i < 15; i++) ModelNumber += ((char)tcpFrame.Data[i]).ToString();
                                     SN = "";
                                     for (int i = 40; i < 72; i++) SN += ((char)tcpFrame.Data[i]).ToString();
                                     MCUVersion = "";

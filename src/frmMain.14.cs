@@ -452,7 +452,7 @@ namespace RALTAVEL
                     frmEthernetConnect _fConnect = new frmEthernetConnect(CurrentIP);
                     if (_fConnect.ShowDialog() == DialogResult.OK)
                     {
-
+                        Array.Copy(_fConnect.SelectRadarInfo.IpAddr, CurrentIP, 4);
                     }
                     else
                     {

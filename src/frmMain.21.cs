@@ -552,7 +552,7 @@ namespace RALTAVEL
                                     // Each byte becomes one char with no text decoding, so padding
                                     // bytes stay in the strings as characters.
                                     ModelNumber = "";
-                                    for (int i = 0; i < 10; i++)
+                                    for (int i = 0; i < 15; i++)
                                     {
                                         ModelNumber += ((char)tcpFrame.Data[i]).ToString();
                                     }

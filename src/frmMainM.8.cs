@@ -464,7 +464,7 @@ namespace RALTAVEL
                                 if (tcpFrame.CmdType == 0x01 && tcpFrame.SubCmdType == 0x01)
                                 {
                                     ModelNumber = "";
-                                    for (int i = 0; i < 10; i++)
+                                    for (int i = 0; i < 15; i++)
                                     {
                                         ModelNumber += ((char)tcpFrame.Data[i]).ToString();
                                     }

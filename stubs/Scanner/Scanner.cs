@@ -218,10 +218,11 @@ namespace RALTAVEL.StandIn
 
         static int Speed() => BitConverter.ToInt32(Mem[0x070100], 0);
 
-        static bool FullCircle() => Model.EndsWith("36DE");
+        /// <summary>Angle of point 0 below the x axis: 0 for a full circle, else the span is 180 + 2 × it.</summary>
+        static int StartAngle() => Model.EndsWith("36DE") ? 0 : Model.EndsWith("DE") ? 48 : 45;
 
         /// <summary>Point count of the model's span at the current angle resolution.</summary>
-        static int Points() => FullCircle() ? (int)(360 / Resolution()) : (int)((228 + 48) / Resolution() + 1);
+        static int Points() => StartAngle() == 0 ? (int)(360 / Resolution()) : (int)((180 + 2 * StartAngle()) / Resolution() + 1);
 
         /// <summary>Distances of points start.. as 16-bit values, in mm divided by unit.</summary>
         static byte[] Scan(int start, int count, int unit)
@@ -229,7 +230,7 @@ namespace RALTAVEL.StandIn
             var b = new byte[2 * count];
             for (int i = 0; i < count; i++)
             {
-                int v = Scene((start + i) * Resolution() - (FullCircle() ? 0 : 48)) / unit;
+                int v = Scene((start + i) * Resolution() - StartAngle()) / unit;
                 b[2 * i] = (byte)v;
                 b[2 * i + 1] = (byte)(v >> 8);
             }
