@@ -1,0 +1,111 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace RALTAVEL.Tests
+{
+    public class ScannerTests
+    {
+        const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        static object Call(object o, string method, params object[] args) => o.GetType().GetMethod(method, Members).Invoke(o, args);
+
+        static void Wait(Func<bool> done)
+        {
+            for (int i = 0; i < 300 && !done(); i++) Thread.Sleep(100);
+            Assert.True(done());
+        }
+
+        /// <summary>
+        /// Starts the scanner stand-in on 127.0.0.1 and runs the job on a worker while frmMain runs;
+        /// the message boxes the job shows are closed as they come.
+        /// </summary>
+        static void WithScanner(string model, Action<frmMain> job)
+        {
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Scanner.exe");
+            var start = new ProcessStartInfo("mono", $"\"{exe}\" {model} 127.0.0.1") { UseShellExecute = false, RedirectStandardOutput = true };
+            using (Process device = Process.Start(start))
+            {
+                try
+                {
+                    device.StandardOutput.ReadLine();
+                    var f = new frmMain(model);
+                    Exception failure = null;
+                    var boxes = new System.Windows.Forms.Timer { Interval = 100 };
+                    boxes.Tick += (s, e) =>
+                    {
+                        foreach (Form box in Application.OpenForms)
+                            if (box != f) box.Close();
+                    };
+                    f.Shown += (s, e) => new Thread(() =>
+                    {
+                        try { job(f); }
+                        catch (Exception ex) { failure = ex; }
+                        typeof(frmMain).GetField("bSaved", Members).SetValue(f, true);
+                        f.BeginInvoke((Action)f.Close);
+                    }) { IsBackground = true }.Start();
+                    boxes.Start();
+                    Application.Run(f);
+                    boxes.Dispose();
+                    if (failure != null) throw failure;
+                }
+                finally
+                {
+                    device.Kill();
+                }
+            }
+        }
+
+        [Fact]
+        public void FieldSetWrittenToTheScannerIsReadBack()
+        {
+            WithScanner("RALTAVEL-0827BP", f =>
+            {
+                // Connects as tsbConnect_Click does once frmEthernetConnect has chosen the device.
+                f.Invoke((Action)(() =>
+                {
+                    f.iCommunicationSelection = 1;
+                    new byte[] { 127, 0, 0, 1 }.CopyTo(f.CurrentIP, 0);
+                    typeof(frmMain).GetField("tcpClient", Members).SetValue(f, new TcpClient());
+                    f.threadReceiveAndSend = new Thread(() => Call(f, "ReceiveAndSendThreadTcp")) { IsBackground = true };
+                    f.threadReceiveAndSend.Start();
+                }));
+                Wait(() => f.iCommunictionMode == 2);
+
+                // Writes field set 3 as tsbDownload_Click does.
+                f.Invoke((Action)(() =>
+                {
+                    f.ps.caseset[2].bEnabled = true;
+                    f.ps.caseset[2].bZ2 = 1;
+                    var fs = (FieldSet)f.ps.alFieldSets[2];
+                    for (int i = 0; i < Program.iPointCount; i++) fs.AllPolarRadiuss1[i] = 1000 + 2 * i;
+                    Call(f, "CalculateDetectZones", f.ps);
+                    f.bDone = false;
+                    f.iCommunictionMode = 40;
+                    Call(f, "WriteConfiguration", 1);
+                }));
+                Wait(() => f.bDone);
+
+                // Reads the configuration back as tsbUpload_Click does.
+                f.Invoke((Action)(() =>
+                {
+                    typeof(frmMain).GetField("psUpdate", Members).SetValue(f, new ProjectSerialize { ModelNumber = f.ps.ModelNumber });
+                    f.bDone = false;
+                    f.iCommunictionMode = 30;
+                    Call(f, "ReadConfiguration");
+                }));
+                Wait(() => f.bDone);
+                var read = (ProjectSerialize)typeof(frmMain).GetField("psUpdate", Members).GetValue(f);
+                Assert.True(read.caseset[2].bEnabled);
+                Assert.False(read.caseset[1].bEnabled);
+                Assert.Equal(1, read.caseset[2].bZ2);
+                Assert.Equal(((FieldSet)f.ps.alFieldSets[2]).AllPolarRadiuss1, ((FieldSet)read.alFieldSets[2]).AllPolarRadiuss1);
+            });
+        }
+    }
+}
