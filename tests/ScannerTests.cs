@@ -34,18 +34,22 @@ namespace RALTAVEL.Tests
                 try
                 {
                     device.StandardOutput.ReadLine();
+                    // The BP geometry Program starts with; a DE window of an earlier test changes it.
+                    Program.dStartAngle = 45;
+                    Program.dEndAngle = 225;
                     var f = new frmMain(model);
                     Exception failure = null;
                     var boxes = new System.Windows.Forms.Timer { Interval = 100 };
                     boxes.Tick += (s, e) =>
                     {
-                        foreach (Form box in Application.OpenForms)
-                            if (box != f) box.Close();
+                        for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
+                            if (Application.OpenForms[i] != f) Application.OpenForms[i].Close();
                     };
                     f.Shown += (s, e) => new Thread(() =>
                     {
                         try { job(f); }
                         catch (Exception ex) { failure = ex; }
+                        if (f.threadReceiveAndSend?.IsAlive == true) f.threadReceiveAndSend.Abort();
                         typeof(frmMain).GetField("bSaved", Members).SetValue(f, true);
                         f.BeginInvoke((Action)f.Close);
                     }) { IsBackground = true }.Start();
@@ -105,6 +109,14 @@ namespace RALTAVEL.Tests
                 Assert.False(read.caseset[1].bEnabled);
                 Assert.Equal(1, read.caseset[2].bZ2);
                 Assert.Equal(((FieldSet)f.ps.alFieldSets[2]).AllPolarRadiuss1, ((FieldSet)read.alFieldSets[2]).AllPolarRadiuss1);
+
+                // Disconnects as tsbDisconnect_Click does, which ends the receive loop.
+                f.Invoke((Action)(() =>
+                {
+                    f.iCommunictionMode = 100;
+                    Call(f, "ConnectionClose");
+                }));
+                Assert.True(f.threadReceiveAndSend.Join(30000));
             });
         }
     }
