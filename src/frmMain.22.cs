@@ -247,6 +247,11 @@ namespace RALTAVEL
         {
         }
 
+        private void tsmSpeedAngleResolution_Click(object sender, EventArgs e)
+        {
+            new frmMotorSpeedAngleResolution(this).ShowDialog(this);
+        }
+
         private void tsmWindowCalibrate_Click(object sender, EventArgs e)
         {
             bReadAdcDone = false;
@@ -291,7 +296,8 @@ namespace RALTAVEL
 
             try
             {
-
+                new frmHandRail(this).ShowDialog(this);
+                picMain.Invalidate();
             }
             catch
             {
