@@ -424,11 +424,13 @@ namespace RALTAVEL
 					File.Delete("Project.bin");
 				}
 				strfile ="Project.bin";
-				// The communication mode is saved before InitialUserData and restored after it, so
-				// a new project keeps the current selection.
+				// The communication mode and the model are saved before InitialUserData and the new
+				// ProjectSerialize and restored after them, so a new project keeps both.
 				int iv = iCommunictionMode;
+				string model = ps.ModelNumber;
 				InitialUserData();
 				ps  =new ProjectSerialize();
+				ps.ModelNumber = model;
 				AllViewWindowsRefresh();
 				iCommunictionMode = iv;
 				GetConfiguration(ps);
