@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace RALTAVEL.Tests
+{
+    public class FrmMainTests
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        static object Get(frmMain f, string name) => typeof(frmMain).GetField(name, Any).GetValue(f);
+        static void Set(frmMain f, string name, object value) => typeof(frmMain).GetField(name, Any).SetValue(f, value);
+        static void Call(frmMain f, string name) => typeof(frmMain).GetMethod(name, Any).Invoke(f, null);
+
+        /// <summary>
+        /// Runs the job and closes each modal window that it opens; returns those windows.
+        /// </summary>
+        static List<Form> ClosingModals(Action job)
+        {
+            List<Form> shown = new List<Form>();
+            EventHandler close = (s, e) =>
+            {
+                foreach (Form d in Application.OpenForms)
+                    if (d.Modal) { shown.Add(d); d.Close(); return; }
+            };
+            Application.Idle += close;
+            try { job(); }
+            finally { Application.Idle -= close; }
+            return shown;
+        }
+
+        /// <summary>
+        /// Loading the window sets the case combos, which marks the project unsaved; the
+        /// closing question would then block, so the tests close it as saved.
+        /// </summary>
+        static void CloseSaved(frmMain f)
+        {
+            Set(f, "bSaved", true);
+            f.Close();
+        }
+
+        [Fact]
+        public void MainOpensTheBpPeWindow()
+        {
+            EventHandler saved = (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms)
+                    if (f is frmMain) Set((frmMain)f, "bSaved", true);
+            };
+            Application.Idle += saved;
+            try
+            {
+                Assert.Equal(typeof(frmMain), StartTests.StartWith("RALTAVEL-1227PE"));
+            }
+            finally
+            {
+                Application.Idle -= saved;
+            }
+        }
+
+        [Fact]
+        public void ADrawnZoneIsSavedToAProjectAndOpenedAgain()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "frmMainTest.bin");
+            frmMain f = new frmMain("RALTAVEL-0827BP");
+            try
+            {
+                Assert.Empty(ClosingModals(() => Draw(f, file)));
+            }
+            finally
+            {
+                CloseSaved(f);
+                File.Delete(file);
+            }
+        }
+
+        /// <summary>
+        /// Draws a sector of the protective field from 45° to 135° with the pie tool, saves the
+        /// project, starts a new one and opens the saved one again.
+        /// </summary>
+        static void Draw(frmMain f, string file)
+        {
+            f.Show();
+            ((ToolStripButton)Get(f, "tsbProtectField")).PerformClick();
+            ((ToolStripButton)Get(f, "tsbPie")).PerformClick();
+            int cx = f.picMain.Width / 2, cy = f.picMain.Height - 200;
+            typeof(Control).GetMethod("OnMouseDown", Any).Invoke(f.picMain, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cx + 100, cy - 100, 0) });
+            typeof(Control).GetMethod("OnMouseUp", Any).Invoke(f.picMain, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cx - 100, cy - 100, 0) });
+            int up = (int)(135 / Program.dAngleResolution), aside = (int)(10 / Program.dAngleResolution);   // 90° and -35°
+            PointF drawn = ((FieldSet)f.ps.alFieldSets[0]).pfProtectZone1[up];
+            Assert.False(drawn.IsEmpty);
+
+            Set(f, "strfile", file);
+            ((ToolStripMenuItem)Get(f, "tsmImport")).PerformClick();
+            Call(f, "NewProject");
+            Assert.True(((FieldSet)f.ps.alFieldSets[0]).pfProtectZone1[up].IsEmpty);
+
+            Set(f, "strfile", file);
+            Call(f, "LoadProject");
+            FieldSet opened = (FieldSet)f.ps.alFieldSets[0];
+            Assert.Equal(drawn, opened.pfProtectZone1[up]);
+            Assert.True(opened.pfProtectZone1[aside].IsEmpty);
+        }
+
+        [Fact]
+        public void HandRailsAndSpeedResolutionOpenTheirDialogsOnTheWindow()
+        {
+            frmMain f = new frmMain("RALTAVEL-0827BP");
+            try
+            {
+                f.Show();
+                List<Form> dialogs = ClosingModals(() =>
+                {
+                    ((ToolStripButton)Get(f, "tsbHandRails")).PerformClick();
+                    ((ToolStripMenuItem)Get(f, "tsmSpeedAngleResolution")).PerformClick();
+                });
+                Assert.Collection(dialogs, d => Assert.IsType<frmHandRail>(d), d => Assert.IsType<frmMotorSpeedAngleResolution>(d));
+                Assert.All(dialogs, d => Assert.Same(f, d.Owner));
+            }
+            finally
+            {
+                CloseSaved(f);
+            }
+        }
+    }
+}
