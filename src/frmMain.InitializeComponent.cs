@@ -466,10 +466,10 @@ namespace RALTAVEL
             tsbUserDefined = Tool("显示定义点", Properties.Resources.userdefined, new EventHandler(tsbUserDefined_Click));
             tsbNoPoint = Tool("不显示点", Properties.Resources.nopoint, new EventHandler(tsbNoPoint_Click));
             tsbSetting = Tool("设置", Properties.Resources.setting, new EventHandler(tsbSetting_Click));
-            tsbHandRails = Tool("扶手列表", Properties.Resources.HandRail, new EventHandler(tsbHandRails_Click));
-            tsbDrawHandRail = Tool("绘制扶手", Properties.Resources.DrawCloth, new EventHandler(tsbDrawHandRail_Click));
-            tsbCalculateHandRails = Tool("计算扶手", Properties.Resources.CalculateHandRails, new EventHandler(tsbCalculateHandRails_Click));
-            tsbClipProtectZoneWithHandRails = Tool("按扶手裁剪保护区", Properties.Resources.ClipHandRail, new EventHandler(tsbClipProtectZoneWithHandRails_Click));
+            tsbHandRails = Tool("栏杆设置", Properties.Resources.HandRail, new EventHandler(tsbHandRails_Click));
+            tsbDrawHandRail = Tool("绘制栏杆", Properties.Resources.DrawCloth, new EventHandler(tsbDrawHandRail_Click));
+            tsbCalculateHandRails = Tool("计算栏杆", Properties.Resources.CalculateHandRails, new EventHandler(tsbCalculateHandRails_Click));
+            tsbClipProtectZoneWithHandRails = Tool("按栏杆裁剪保护区", Properties.Resources.ClipHandRail, new EventHandler(tsbClipProtectZoneWithHandRails_Click));
             tsTxtName = new ToolStripLabel("区域组一");
             tspDraw = Place(tspDraw, panelDraw, 0, 0, 0, 0, null);
             tspDraw.GripStyle = ToolStripGripStyle.Hidden;
