@@ -178,6 +178,9 @@ namespace RALTAVEL
                         MessageBox.Show("设备类型不匹配！");
                         return;
                     }
+                    // "LSPD-LS" marks the zone file only; the project keeps its own description, which
+                    // LoadProject checks when the saved project is opened again.
+                    psImportBoundary.sDeviceDescription = ps.sDeviceDescription;
                     // A different model replaces the whole project only after the user confirms.
                     // Cancel keeps the current project unchanged.
                     if (psImportBoundary.ModelNumber != ps.ModelNumber)
