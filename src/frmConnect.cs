@@ -1,5 +1,4 @@
 using System;
-using System.IO.Ports;
 using System.Windows.Forms;
 
 namespace RALTAVEL
