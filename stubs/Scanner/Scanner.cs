@@ -115,7 +115,7 @@ namespace RALTAVEL.StandIn
         static void Measure()
         {
             UdpClient to = null;
-            new Thread(() =>
+            Start(() =>
             {
                 for (int frame = 0; ; frame++)
                 {
@@ -123,7 +123,7 @@ namespace RALTAVEL.StandIn
                     try { foreach (byte[] p in ScanPackets(frame)) to?.Send(p, p.Length); }
                     catch (Exception) { to = null; }
                 }
-            }) { IsBackground = true }.Start();
+            });
             while (true)
             {
                 var from = new IPEndPoint(IPAddress.Any, 0);
