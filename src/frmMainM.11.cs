@@ -35,6 +35,8 @@ namespace RALTAVEL
             tsmIpConfigure = new ToolStripMenuItem();
             tsmResolution = new ToolStripMenuItem();
             tsmResolutionUdp = new ToolStripMenuItem();
+            tsmReadDirty = new ToolStripMenuItem();
+            tsmCalibrateDirty = new ToolStripMenuItem();
             startPopWindow = new ToolStripMenuItem();
             changeDeviceType = new ToolStripMenuItem();
             tsmView = new ToolStripMenuItem();
@@ -230,7 +232,7 @@ namespace RALTAVEL
             退出ToolStripMenuItem.Text = "退出";
             退出ToolStripMenuItem.Click += new EventHandler(退出ToolStripMenuItem_Click);
             // tsmNet
-            tsmNet.DropDownItems.AddRange(new ToolStripItem[] { tsmIpConfigureUdp, tsmIpConfigure, tsmResolution, tsmResolutionUdp, startPopWindow, changeDeviceType });
+            tsmNet.DropDownItems.AddRange(new ToolStripItem[] { tsmIpConfigureUdp, tsmIpConfigure, tsmResolution, tsmResolutionUdp, tsmReadDirty, tsmCalibrateDirty, startPopWindow, changeDeviceType });
             tsmNet.Name = "tsmNet";
             tsmNet.Size = new Size(44, 21);
             tsmNet.Text = "配置";
@@ -262,6 +264,16 @@ namespace RALTAVEL
             tsmResolutionUdp.Text = "角分辨率配置";
             tsmResolutionUdp.Visible = false;
             tsmResolutionUdp.Click += new EventHandler(tsmResolutionUdp_Click);
+            // tsmReadDirty
+            tsmReadDirty.Name = "tsmReadDirty";
+            tsmReadDirty.Size = new Size(220, 22);
+            tsmReadDirty.Text = "读取检污";
+            tsmReadDirty.Click += new EventHandler(tsmReadDirty_Click);
+            // tsmCalibrateDirty
+            tsmCalibrateDirty.Name = "tsmCalibrateDirty";
+            tsmCalibrateDirty.Size = new Size(220, 22);
+            tsmCalibrateDirty.Text = "校准检污";
+            tsmCalibrateDirty.Click += new EventHandler(tsmCalibrateDirty_Click);
             // startPopWindow
             startPopWindow.Name = "startPopWindow";
             startPopWindow.Size = new Size(220, 22);

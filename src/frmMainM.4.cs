@@ -658,6 +658,7 @@ namespace RALTAVEL
 
                 // This runs after the mode branches, so btnUdpConnect.Text ends up depending only
                 // on bBreak. It overrides the texts set inside the UDP branch.
+                tsmReadDirty.Enabled = tsmCalibrateDirty.Enabled = iCommunictionMode == (int)CommunictionMode.串口正常通讯;
                 if (bBreak)
                 {
                     btnUdpConnect.Text = "以太网扫描";

@@ -1301,6 +1301,18 @@ namespace RALTAVEL
             WriteDevicePars();
         }
 
+        private void tsmReadDirty_Click(object sender, EventArgs e)
+        {
+            iCommunictionMode = 19;
+            ReadDirty();
+        }
+
+        private void tsmCalibrateDirty_Click(object sender, EventArgs e)
+        {
+            iCommunictionMode = 20;
+            CalibrateDirty();
+        }
+
         private void bnReadFilterWavePars_Click(object sender, EventArgs e)
         {
             iCommunictionMode = (int)Program.Radar_Action_Code.RADAR_READ_CHOOSING;

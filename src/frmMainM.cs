@@ -469,6 +469,8 @@ namespace RALTAVEL
         private ToolStripSeparator toolStripSeparator8;
         private ToolStripMenuItem tsmIpConfigureUdp;
         private ToolStripMenuItem tsmResolutionUdp;
+        private ToolStripMenuItem tsmReadDirty;
+        private ToolStripMenuItem tsmCalibrateDirty;
         private System.Windows.Forms.Timer timer4;
         private ImageList iMagineListLines;
         private ToolStripButton btnUdpConnect;
