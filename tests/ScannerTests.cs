@@ -23,20 +23,18 @@ namespace RALTAVEL.Tests
 
         /// <summary>
         /// Starts the scanner stand-in on 127.0.0.1 and runs the job on a worker while frmMain runs;
-        /// the message boxes the job shows are closed as they come.
+        /// the message boxes the job shows are closed as they come. The stand-in's output is
+        /// redirected, so it holds none of the runner's pipes open.
         /// </summary>
         static void WithScanner(string model, Action<frmMain> job)
         {
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Scanner.exe");
-            var start = new ProcessStartInfo("mono", $"\"{exe}\" {model} 127.0.0.1") { UseShellExecute = false, RedirectStandardOutput = true };
+            var start = new ProcessStartInfo("mono", $"\"{exe}\" {model} 127.0.0.1") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             using (Process device = Process.Start(start))
             {
                 try
                 {
                     device.StandardOutput.ReadLine();
-                    // The BP geometry Program starts with; a DE window of an earlier test changes it.
-                    Program.dStartAngle = 45;
-                    Program.dEndAngle = 225;
                     var f = new frmMain(model);
                     Exception failure = null;
                     var boxes = new System.Windows.Forms.Timer { Interval = 100 };
@@ -49,7 +47,14 @@ namespace RALTAVEL.Tests
                     {
                         try { job(f); }
                         catch (Exception ex) { failure = ex; }
-                        if (f.threadReceiveAndSend?.IsAlive == true) f.threadReceiveAndSend.Abort();
+                        // Disconnects as tsbDisconnect_Click does, which ends the receive loop
+                        // before the window closes.
+                        f.Invoke((Action)(() =>
+                        {
+                            f.iCommunictionMode = 100;
+                            Call(f, "ConnectionClose");
+                        }));
+                        if (f.threadReceiveAndSend?.Join(30000) == false) failure = failure ?? new TimeoutException("The receive loop did not end.");
                         typeof(frmMain).GetField("bSaved", Members).SetValue(f, true);
                         f.BeginInvoke((Action)f.Close);
                     }) { IsBackground = true }.Start();
@@ -109,14 +114,6 @@ namespace RALTAVEL.Tests
                 Assert.False(read.caseset[1].bEnabled);
                 Assert.Equal(1, read.caseset[2].bZ2);
                 Assert.Equal(((FieldSet)f.ps.alFieldSets[2]).AllPolarRadiuss1, ((FieldSet)read.alFieldSets[2]).AllPolarRadiuss1);
-
-                // Disconnects as tsbDisconnect_Click does, which ends the receive loop.
-                f.Invoke((Action)(() =>
-                {
-                    f.iCommunictionMode = 100;
-                    Call(f, "ConnectionClose");
-                }));
-                Assert.True(f.threadReceiveAndSend.Join(30000));
             });
         }
     }

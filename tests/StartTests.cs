@@ -39,11 +39,24 @@ namespace RALTAVEL.Tests
         [Fact]
         public void MainOpensTheDeWindowWithTheGeometryOfItsModel()
         {
-            Assert.Equal(typeof(frmMainM), StartWith("RALTAVEL-3036DE"));
-            Assert.Equal(0, Program.dStartAngle);
-            Assert.Equal(360, Program.dEndAngle);
-            Assert.Equal(3000, Program.iPointCountM);
-            Assert.Equal(30000, Program.dLaserZone1Distance);
+            double start = Program.dStartAngle, end = Program.dEndAngle, zone1 = Program.dLaserZone1Distance;
+            int countM = Program.iPointCountM;
+            try
+            {
+                Assert.Equal(typeof(frmMainM), StartWith("RALTAVEL-3036DE"));
+                Assert.Equal(0, Program.dStartAngle);
+                Assert.Equal(360, Program.dEndAngle);
+                Assert.Equal(3000, Program.iPointCountM);
+                Assert.Equal(30000, Program.dLaserZone1Distance);
+            }
+            finally
+            {
+                // The tests run in any order; the BP/PE windows of the others start from Program's geometry.
+                Program.dStartAngle = start;
+                Program.dEndAngle = end;
+                Program.dLaserZone1Distance = zone1;
+                Program.iPointCountM = countM;
+            }
         }
     }
 }
