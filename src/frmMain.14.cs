@@ -170,7 +170,7 @@ namespace RALTAVEL
 
                     psImportBoundary = _fImport.ps;
 
-                    string strDeviceType = "";
+                    string strDeviceType = psImportBoundary.ModelNumber;
                     // This is an exact, case-sensitive match, and any other description is
                     // refused.
                     if (psImportBoundary.sDeviceDescription != "LSPD-LS")
@@ -185,7 +185,7 @@ namespace RALTAVEL
                     // Cancel keeps the current project unchanged.
                     if (psImportBoundary.ModelNumber != ps.ModelNumber)
                     {
-                        string sText =  strCurDevType + "，是否导入" + strDeviceType + "类型边界并改变设备类型？";
+                        string sText =  "当前设备类型：" + ps.ModelNumber + "，是否导入" + strDeviceType + "类型边界并改变设备类型？";
 
                         if (MessageBox.Show(this, sText, "导入边界类型与当前设备类型不匹配提示!", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.OK)
                         {

@@ -547,7 +547,7 @@ namespace RALTAVEL
 
                                 if ((tcpFrame.CmdType == 1) && (tcpFrame.SubCmdType == 1))
                                 {
-                                    // Device info layout: bytes 0–9 model, 10–39 not read, 40–71
+                                    // Device info layout: bytes 0–14 model, 15–39 not read, 40–71
                                     // serial, then 4-byte version fields at 72, 76, 80, 84 and 88.
                                     // Each byte becomes one char with no text decoding, so padding
                                     // bytes stay in the strings as characters.

@@ -424,13 +424,14 @@ namespace RALTAVEL
 					File.Delete("Project.bin");
 				}
 				strfile ="Project.bin";
-				// The communication mode and the model are saved before InitialUserData and the new
-				// ProjectSerialize and restored after them, so a new project keeps both.
+				// The communication mode and the model are saved before the new ProjectSerialize and
+				// InitialUserData and restored after them, so a new project keeps both. InitialUserData
+				// runs on the new ps, so fsCurrent is the new project's field set.
 				int iv = iCommunictionMode;
 				string model = ps.ModelNumber;
-				InitialUserData();
 				ps  =new ProjectSerialize();
 				ps.ModelNumber = model;
+				InitialUserData();
 				AllViewWindowsRefresh();
 				iCommunictionMode = iv;
 				GetConfiguration(ps);
@@ -453,12 +454,14 @@ namespace RALTAVEL
 					return;
 				}
 				// A file is accepted only if its description is RALTAVEL and its model is one of
-				// the four listed. Any other file is rejected before the current project is
+				// the BP and PE models listed. Any other file is rejected before the current project is
 				// touched.
 				if(psOpenFile.sDeviceDescription !="RALTAVEL" ||
 					(psOpenFile.ModelNumber !="RALTAVEL-0427BP" &&
 					psOpenFile.ModelNumber !="RALTAVEL-0827BP" &&
+					psOpenFile.ModelNumber !="RALTAVEL-0827PE" &&
 					psOpenFile.ModelNumber !="RALTAVEL-1227BP" &&
+					psOpenFile.ModelNumber !="RALTAVEL-1227PE" &&
 					psOpenFile.ModelNumber !="RALTAVEL-1627BP"))
 				{
 					MessageBox.Show("文件类型错误！");

@@ -116,10 +116,12 @@ namespace RALTAVEL
                         Program.dLaserZone1Distance = (double)4000;
                         break;
                     case "RALTAVEL-0827BP":
+                    case "RALTAVEL-0827PE":
                         strCurDevDescription = "设备描述：实现半径8米、16区域组、角度270度二维区域防护";
                         Program.dLaserZone1Distance = (double)8000;
                         break;
                     case "RALTAVEL-1227BP":
+                    case "RALTAVEL-1227PE":
                         strCurDevDescription = "设备描述：实现半径12米、16区域组、角度270度二维区域防护";
                         Program.dLaserZone1Distance = (double)12000;
                         break;
@@ -686,17 +688,18 @@ namespace RALTAVEL
             { 
                 if (File.Exists(strfile))
                 {
-                    FileStream fs = new FileStream(strfile, FileMode.Open, FileAccess.Read, FileShare.Read);
-                    if (fs.Length > 0) //开始反序列运算
+                    using (FileStream fs = new FileStream(strfile, FileMode.Open, FileAccess.Read, FileShare.Read))
                     {
-                        BinaryFormatter BF = new BinaryFormatter();
-                        //指定BinaryFormatter序列化和反序列化过程中如何处理装配件(解决名空间在进行序列化和反序列化出现的问题) 
-                        ProjectSerializeBinder psb = new ProjectSerializeBinder();
-                        BF.Binder = psb;
-                        BF.AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Full;
-                        psOpenFile = (ProjectSerialize)BF.Deserialize(fs);
+                        if (fs.Length > 0) //开始反序列运算
+                        {
+                            BinaryFormatter BF = new BinaryFormatter();
+                            //指定BinaryFormatter序列化和反序列化过程中如何处理装配件(解决名空间在进行序列化和反序列化出现的问题) 
+                            ProjectSerializeBinder psb = new ProjectSerializeBinder();
+                            BF.Binder = psb;
+                            BF.AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Full;
+                            psOpenFile = (ProjectSerialize)BF.Deserialize(fs);
+                        }
                     }
-                    fs.Close();
                     return true;
                 }
                 return false;
