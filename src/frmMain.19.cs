@@ -276,15 +276,15 @@ namespace RALTAVEL
                             }
                             break;
                         case 49:
-                            // This reply and the detect-zone reply (command 8, sub-command 04)
-                            // both lead to WriteConfiguration(2).
+                            // The hand rails follow the detect zones (command 8, sub-command 04)
+                            // and are the last write before WriteConfiguration(2).
                             WriteConfiguration(2);
                             break;
                     }
                 }
                 else if(tcpFrame.CmdType == 8 && tcpFrame.SubCmdType == 04)
                 {
-                    WriteConfiguration(2);
+                    WriteHandRailsSettings();
                 }
                 // Resetting the frame makes the parser look for a new header. The cancel path does
                 // the same before returning.
@@ -526,6 +526,7 @@ namespace RALTAVEL
                                 hr.PolarDistance = tcpFrame.Data[1 + 4 * i + 2] + tcpFrame.Data[1 + 4 * i + 3] * 256;
                                 hr.X = hr.PolarDistance * Math.Cos((hr.OrderIndex * Program.dAngleResolution - Program.dStartAngle) * Math.PI / 180);
                                 hr.Y = hr.PolarDistance * Math.Sin((hr.OrderIndex * Program.dAngleResolution - Program.dStartAngle) * Math.PI / 180);
+                                hr.Angle = hr.OrderIndex * Program.dAngleResolution - Program.dStartAngle;
                                 hr.Width = 50;
                                 psUpdate.HandRails.Add(hr);
                             }
@@ -539,9 +540,7 @@ namespace RALTAVEL
                     // Exactly DetectZones.Length bytes are copied, so Data must hold at least that
                     // many. Otherwise Array.Copy throws and the read does not finish.
                     Array.Copy(tcpFrame.Data, psUpdate.DetectZones, psUpdate.DetectZones.Length);
-                    bDone = true;
-                    iCommunictionMode = 2;
-                    strTranslateResult = "读取配置成功！";
+                    ReadHandRailsSettings();
                 }
                 else
                 {

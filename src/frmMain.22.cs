@@ -241,6 +241,7 @@ namespace RALTAVEL
 
         private void tsmNetSettings_Click(object sender, EventArgs e)
         {
+            new frmEthernetConnect(CurrentIP).ShowDialog(this);
         }
 
         private void tsmCalibrate_Click(object sender, EventArgs e)
@@ -257,12 +258,25 @@ namespace RALTAVEL
             bReadAdcDone = false;
             iCommunictionMode = (int)send_str.ReadSmudgeThreshold;
             ReadSmudgeResult();
-            // Busy-waits while pumping messages until bReadAdcDone becomes true. If nothing sets
-            // it, this handler never returns, and DoEvents can re-enter other handlers meanwhile.
-            while (!bReadAdcDone)
+            WaitAdc();
+            if (MessageBox.Show("窗口污染读数：" + string.Join(", ", iADC) + "\r\n是否标定？", "窗口污染标定", MessageBoxButtons.YesNo) != DialogResult.Yes)
+                return;
+            // Mode 20 waits for the calibration reply (8/2), which fills iADC and iADCBase.
+            bReadAdcDone = false;
+            iCommunictionMode = 20;
+            CalibrateSmudgeData();
+            WaitAdc();
+            MessageBox.Show("窗口污染读数：" + string.Join(", ", iADC) + "\r\n基准值：" + string.Join(", ", iADCBase), "窗口污染标定");
+
+            void WaitAdc()
             {
-                Thread.Sleep(10);
-                Application.DoEvents();
+                // Busy-waits while pumping messages until bReadAdcDone becomes true. If nothing sets
+                // it, this handler never returns, and DoEvents can re-enter other handlers meanwhile.
+                while (!bReadAdcDone)
+                {
+                    Thread.Sleep(10);
+                    Application.DoEvents();
+                }
             }
         }
 
@@ -602,6 +616,7 @@ namespace RALTAVEL
                             hr.PolarDistance = fsCurrent.DefinedPolarRadiuss1[iHandRailIndex] + hr.Width / 2.0;
                             hr.X = hr.PolarDistance * Math.Cos((iHandRailIndex * Program.dAngleResolution - Program.dStartAngle) * Math.PI / 180);
                             hr.Y = hr.PolarDistance * Math.Sin((iHandRailIndex * Program.dAngleResolution - Program.dStartAngle) * Math.PI / 180);
+                            hr.Angle = iHandRailIndex * Program.dAngleResolution - Program.dStartAngle;
                             ps.HandRails.Add(hr);
                             // Scanning resumes at k, the first point that broke the run.
                             i = k - 1;

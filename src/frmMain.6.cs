@@ -162,7 +162,7 @@ namespace RALTAVEL
 
         /// <summary>
         /// Sets the cursor for the active tool, then paints in a fixed order. The background goes
-        /// first because it updates dScale. Then come the fields, the optional point overlay, the
+        /// first because it updates dScale. Then come the fields, the hand rails, the point overlay, the
         /// tool preview, the selection rectangle and selected points. The live scan points go last
         /// so they stay on top.
         /// </summary>
@@ -184,6 +184,7 @@ namespace RALTAVEL
                 DrawBackground(e.Graphics, picMain);
 
                 DrawAllField(e.Graphics);
+                DrawHandRails(ps.HandRails, e.Graphics);
 
                 if (iFieldSelected == 0)
                 {

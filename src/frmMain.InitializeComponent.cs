@@ -532,6 +532,7 @@ namespace RALTAVEL
             listView1.Columns.AddRange(new ColumnHeader[] { No, Angle, Status, Protect1, Protect2, Protect3, Scan });
 
             serialPort1.BaudRate = 115200;
+            serialPort1.ReadTimeout = 500;
             serialPort1.ErrorReceived += new SerialErrorReceivedEventHandler(serialPort1_ErrorReceived);
             timer1.Interval = 500;
             timer1.Tick += new EventHandler(timer1_Tick);

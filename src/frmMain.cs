@@ -133,9 +133,9 @@ namespace RALTAVEL
                     // Write could throw away the start of a fast reply.
                     serialPort1.DiscardInBuffer();
                     serialPort1.DiscardOutBuffer();
-                    // iSendCount was reset to 0 above, so the write starts at the first header
-                    // byte. It is the offset into bsnd, not a byte count.
-                    serialPort1.Write(bsnd, (int)iSendCount, (int)(0 + 10));
+                    // The write starts at offset 0, the first header byte; iSendCount is counted
+                    // up by the receive thread meanwhile, so it is no offset.
+                    serialPort1.Write(bsnd, 0, (int)(0 + 10));
                     #endregion
                 }
                 else
@@ -202,7 +202,7 @@ namespace RALTAVEL
                     serialPort1.ReceivedBytesThreshold = 11;
                     serialPort1.DiscardInBuffer();
                     serialPort1.DiscardOutBuffer();
-                    serialPort1.Write(bsnd, (int)iSendCount, (int)(0 + 11));
+                    serialPort1.Write(bsnd, 0, (int)(0 + 11));
                     #endregion
                 }
                 else
@@ -256,7 +256,7 @@ namespace RALTAVEL
                     serialPort1.ReceivedBytesThreshold = 10;
                     serialPort1.DiscardInBuffer();
                     serialPort1.DiscardOutBuffer();
-                    serialPort1.Write(bsnd, (int)iSendCount, (int)(0 + 10));
+                    serialPort1.Write(bsnd, 0, (int)(0 + 10));
                     #endregion
                 }
                 else
@@ -317,7 +317,7 @@ namespace RALTAVEL
                     serialPort1.ReceivedBytesThreshold = 10;
                     serialPort1.DiscardInBuffer();
                     serialPort1.DiscardOutBuffer();
-                    serialPort1.Write(bsnd, (int)iSendCount, (int)(0 + 11));
+                    serialPort1.Write(bsnd, 0, (int)(0 + 11));
                     #endregion
                 }
                 else
@@ -369,7 +369,7 @@ namespace RALTAVEL
                     serialPort1.ReceivedBytesThreshold = 10;
                     serialPort1.DiscardInBuffer();
                     serialPort1.DiscardOutBuffer();
-                    serialPort1.Write(bsnd, (int)iSendCount, (int)(0 + 10));
+                    serialPort1.Write(bsnd, 0, (int)(0 + 10));
                     #endregion
                 }
                 else
@@ -426,7 +426,7 @@ namespace RALTAVEL
                     serialPort1.ReceivedBytesThreshold = 10;
                     serialPort1.DiscardInBuffer();
                     serialPort1.DiscardOutBuffer();
-                    serialPort1.Write(bsnd, (int)iSendCount, (int)(0 + 11));
+                    serialPort1.Write(bsnd, 0, (int)(0 + 11));
                     #endregion
 
                 }
@@ -481,7 +481,7 @@ namespace RALTAVEL
                     serialPort1.ReceivedBytesThreshold = 10;
                     serialPort1.DiscardInBuffer();
                     serialPort1.DiscardOutBuffer();
-                    serialPort1.Write(bsnd, (int)iSendCount, (int)(0 + 10));
+                    serialPort1.Write(bsnd, 0, (int)(0 + 10));
                     #endregion
                 }
                 else
@@ -536,7 +536,7 @@ namespace RALTAVEL
                     serialPort1.ReceivedBytesThreshold = 10;
                     serialPort1.DiscardInBuffer();
                     serialPort1.DiscardOutBuffer();
-                    serialPort1.Write(bsnd, (int)iSendCount, (int)(0 + 10));
+                    serialPort1.Write(bsnd, 0, (int)(0 + 10));
                     #endregion
                 }
                 else
@@ -587,7 +587,7 @@ namespace RALTAVEL
                     serialPort1.ReceivedBytesThreshold = 11;
                     serialPort1.DiscardInBuffer();
                     serialPort1.DiscardOutBuffer();
-                    serialPort1.Write(bsnd, (int)iSendCount, (int)(0 + 10));
+                    serialPort1.Write(bsnd, 0, (int)(0 + 10));
                     #endregion
                 }
                 else
@@ -641,7 +641,7 @@ namespace RALTAVEL
                     serialPort1.ReceivedBytesThreshold = 11;
                     serialPort1.DiscardInBuffer();
                     serialPort1.DiscardOutBuffer();
-                    serialPort1.Write(bsnd, (int)iSendCount, (int)(0 + 11));
+                    serialPort1.Write(bsnd, 0, (int)(0 + 11));
                     #endregion
                 }
                 else
@@ -693,7 +693,7 @@ namespace RALTAVEL
                     serialPort1.ReceivedBytesThreshold = 11;
                     serialPort1.DiscardInBuffer();
                     serialPort1.DiscardOutBuffer();
-                    serialPort1.Write(bsnd, (int)iSendCount, (int)(0 + 10));
+                    serialPort1.Write(bsnd, 0, (int)(0 + 10));
                     #endregion
                 }
                 else

@@ -478,8 +478,10 @@ namespace RALTAVEL
                     // this form, including these buttons, can run before the loop ends.
                     Application.DoEvents();
                 }
-                // Only after bDone, so that the lists are built from the values the device
-                // returned.
+                // The read fills fppe's MotorSpeedPar and AngleResolutionPar; only after bDone, so
+                // that the lists are built from the values the device returned.
+                fppe.ps.devicePars.MotorSpeed = fppe.MotorSpeedPar;
+                fppe.ps.devicePars.AngleResolution = fppe.AngleResolutionPar;
                 initialTool();
 
                 // Shown whenever bDone became true. The shown code checks no other result.
@@ -498,6 +500,9 @@ namespace RALTAVEL
             {
                 fppe.bDone = false;
                 fppe.iCommunictionMode = 18;
+                // WriteDevicePars sends fppe's MotorSpeedPar and AngleResolutionPar.
+                fppe.MotorSpeedPar = fppe.ps.devicePars.MotorSpeed;
+                fppe.AngleResolutionPar = fppe.ps.devicePars.AngleResolution;
                 fppe.WriteDevicePars();
 
                 while (!fppe.bDone)
