@@ -66,10 +66,11 @@ namespace RALTAVEL.Tests
         public void ADrawnZoneIsSavedToAProjectAndOpenedAgain()
         {
             string file = Path.Combine(Path.GetTempPath(), "frmMainTest.bin");
-            frmMain f = new frmMain("RALTAVEL-0827BP");
+            frmMain f = new frmMain("RALTAVEL-1227PE");
             try
             {
                 Assert.Empty(ClosingModals(() => Draw(f, file)));
+                Assert.Contains("12米", ((Label)Get(f, "label15")).Text);
             }
             finally
             {
@@ -79,31 +80,69 @@ namespace RALTAVEL.Tests
         }
 
         /// <summary>
-        /// Draws a sector of the protective field from 45° to 135° with the pie tool, saves the
-        /// project, starts a new one and opens the saved one again.
+        /// Draws a sector of the field that the button selects with the pie tool, from the angle
+        /// of the first point to that of the second, each given as x and dy above the centre.
+        /// </summary>
+        static void Pie(frmMain f, string field, int fromX, int fromDy, int toX, int toDy)
+        {
+            ((ToolStripButton)Get(f, field)).PerformClick();
+            ((ToolStripButton)Get(f, "tsbPie")).PerformClick();
+            int cx = f.picMain.Width / 2, cy = f.picMain.Height - 200;
+            typeof(Control).GetMethod("OnMouseDown", Any).Invoke(f.picMain, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cx + fromX, cy - fromDy, 0) });
+            typeof(Control).GetMethod("OnMouseUp", Any).Invoke(f.picMain, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cx + toX, cy - toDy, 0) });
+        }
+
+        /// <summary>
+        /// Draws both zones from 45° to 135°, saves the project, starts a new one, draws the
+        /// protective field from 0° to 45° there and opens the saved one again.
         /// </summary>
         static void Draw(frmMain f, string file)
         {
             f.Show();
-            ((ToolStripButton)Get(f, "tsbProtectField")).PerformClick();
-            ((ToolStripButton)Get(f, "tsbPie")).PerformClick();
-            int cx = f.picMain.Width / 2, cy = f.picMain.Height - 200;
-            typeof(Control).GetMethod("OnMouseDown", Any).Invoke(f.picMain, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cx + 100, cy - 100, 0) });
-            typeof(Control).GetMethod("OnMouseUp", Any).Invoke(f.picMain, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cx - 100, cy - 100, 0) });
+            Pie(f, "tsbAlarmField1", 100, 100, -100, 100);
+            Pie(f, "tsbProtectField", 100, 100, -100, 100);
             int up = (int)(135 / Program.dAngleResolution), aside = (int)(10 / Program.dAngleResolution);   // 90° and -35°
+            int right = (int)(65 / Program.dAngleResolution);   // 20°
             PointF drawn = ((FieldSet)f.ps.alFieldSets[0]).pfProtectZone1[up];
             Assert.False(drawn.IsEmpty);
 
             Set(f, "strfile", file);
             ((ToolStripMenuItem)Get(f, "tsmImport")).PerformClick();
             Call(f, "NewProject");
-            Assert.True(((FieldSet)f.ps.alFieldSets[0]).pfProtectZone1[up].IsEmpty);
+            Pie(f, "tsbProtectField", 100, 0, 100, 100);
+            FieldSet drawnNew = (FieldSet)f.ps.alFieldSets[0];
+            Assert.False(drawnNew.pfProtectZone1[right].IsEmpty);
+            Assert.True(drawnNew.pfProtectZone1[up].IsEmpty);
+            Assert.DoesNotContain(drawnNew.pfProtectZone2, p => !p.IsEmpty);
 
             Set(f, "strfile", file);
             Call(f, "LoadProject");
             FieldSet opened = (FieldSet)f.ps.alFieldSets[0];
             Assert.Equal(drawn, opened.pfProtectZone1[up]);
+            Assert.False(opened.pfProtectZone2[up].IsEmpty);
             Assert.True(opened.pfProtectZone1[aside].IsEmpty);
+            Assert.True(opened.pfProtectZone1[right].IsEmpty);
+        }
+
+        [Fact]
+        public void SavingAfterAFailedOpenWritesAProjectThatOpens()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "frmMainNoProject.bin");
+            File.WriteAllText(file, "no project");
+            frmMain f = new frmMain("RALTAVEL-0827BP");
+            try
+            {
+                f.Show();
+                Set(f, "strfile", file);
+                Assert.NotEmpty(ClosingModals(() => Call(f, "LoadProject")));
+                ((ToolStripMenuItem)Get(f, "tsmImport")).PerformClick();
+                Assert.Empty(ClosingModals(() => Call(f, "LoadProject")));
+            }
+            finally
+            {
+                CloseSaved(f);
+                File.Delete(file);
+            }
         }
 
         [Fact]

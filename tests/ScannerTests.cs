@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
@@ -45,7 +47,20 @@ namespace RALTAVEL.Tests
                     };
                     f.Shown += (s, e) => new Thread(() =>
                     {
-                        try { job(f); }
+                        try
+                        {
+                            // Connects as tsbConnect_Click does once frmEthernetConnect has chosen the device.
+                            f.Invoke((Action)(() =>
+                            {
+                                f.iCommunicationSelection = 1;
+                                new byte[] { 127, 0, 0, 1 }.CopyTo(f.CurrentIP, 0);
+                                typeof(frmMain).GetField("tcpClient", Members).SetValue(f, new TcpClient());
+                                f.threadReceiveAndSend = new Thread(() => Call(f, "ReceiveAndSendThreadTcp")) { IsBackground = true };
+                                f.threadReceiveAndSend.Start();
+                            }));
+                            Wait(() => f.iCommunictionMode == 2);
+                            job(f);
+                        }
                         catch (Exception ex) { failure = ex; }
                         // Disconnects as tsbDisconnect_Click does, which ends the receive loop
                         // before the window closes.
@@ -75,20 +90,10 @@ namespace RALTAVEL.Tests
         {
             WithScanner("RALTAVEL-0827BP", f =>
             {
-                // Connects as tsbConnect_Click does once frmEthernetConnect has chosen the device.
+                // Writes field set 3 and a hand rail as tsbDownload_Click does.
                 f.Invoke((Action)(() =>
                 {
-                    f.iCommunicationSelection = 1;
-                    new byte[] { 127, 0, 0, 1 }.CopyTo(f.CurrentIP, 0);
-                    typeof(frmMain).GetField("tcpClient", Members).SetValue(f, new TcpClient());
-                    f.threadReceiveAndSend = new Thread(() => Call(f, "ReceiveAndSendThreadTcp")) { IsBackground = true };
-                    f.threadReceiveAndSend.Start();
-                }));
-                Wait(() => f.iCommunictionMode == 2);
-
-                // Writes field set 3 as tsbDownload_Click does.
-                f.Invoke((Action)(() =>
-                {
+                    f.ps.HandRails.Add(new HandRail { OrderIndex = 700, PolarDistance = 3000, Width = 50 });
                     f.ps.caseset[2].bEnabled = true;
                     f.ps.caseset[2].bZ2 = 1;
                     var fs = (FieldSet)f.ps.alFieldSets[2];
@@ -114,6 +119,50 @@ namespace RALTAVEL.Tests
                 Assert.False(read.caseset[1].bEnabled);
                 Assert.Equal(1, read.caseset[2].bZ2);
                 Assert.Equal(((FieldSet)f.ps.alFieldSets[2]).AllPolarRadiuss1, ((FieldSet)read.alFieldSets[2]).AllPolarRadiuss1);
+                HandRail rail = Assert.Single(read.HandRails);
+                Assert.Equal(700, rail.OrderIndex);
+                Assert.Equal(3000, rail.PolarDistance);
+                Assert.Equal(700 * Program.dAngleResolution - Program.dStartAngle, rail.Angle, 6);
+            });
+        }
+
+        [Fact]
+        public void SpeedAndResolutionChosenInTheirDialogAreWrittenAndReadBack()
+        {
+            WithScanner("RALTAVEL-0827BP", f => f.Invoke((Action)(() =>
+            {
+                var dialog = new frmMotorSpeedAngleResolution(f);
+                var speed = (ComboBox)typeof(frmMotorSpeedAngleResolution).GetField("cmbMotorSpeed", Members).GetValue(dialog);
+                var resolution = (ComboBox)typeof(frmMotorSpeedAngleResolution).GetField("cmbAngleResolution", Members).GetValue(dialog);
+                Action<ComboBox, string> choose = (box, text) =>
+                {
+                    box.SelectedItem = text;
+                    Call(dialog, box.Name + "_SelectionChangeCommitted", box, EventArgs.Empty);
+                };
+                choose(speed, "50HZ");
+                choose(resolution, "0.240");
+                Call(dialog, "bnWriteDevicePars_Click", null, EventArgs.Empty);
+                choose(speed, "10HZ");
+                choose(resolution, "0.012");
+                Call(dialog, "bnReadDevicePars_Click", null, EventArgs.Empty);
+                Assert.Equal("50HZ", speed.Text);
+                Assert.Equal("0.240", resolution.Text);
+            })));
+        }
+
+        [Fact]
+        public void ContourScanFillsTheScanPoints()
+        {
+            WithScanner("RALTAVEL-0827BP", f =>
+            {
+                var scan = typeof(frmMain).GetField("tspScanContour", Members);
+                f.Invoke((Action)(() => ((ToolStripButton)scan.GetValue(f)).PerformClick()));
+                Func<PointF[]> points = () => (PointF[])typeof(frmMain).GetField("ptsScan", Members).GetValue(f);
+                Wait(() => points().Count(p => !p.IsEmpty) == Program.iPointCount);
+                // Each point lies inside the stand-in's room, which fits the 8 m range.
+                Assert.All(points(), p => Assert.InRange(Math.Sqrt(p.X * p.X + p.Y * p.Y), 100, 8000));
+                f.Invoke((Action)(() => ((ToolStripButton)scan.GetValue(f)).PerformClick()));
+                Wait(() => f.iCommunictionMode == 2);
             });
         }
     }
