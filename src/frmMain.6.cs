@@ -162,9 +162,9 @@ namespace RALTAVEL
 
         /// <summary>
         /// Sets the cursor for the active tool, then paints in a fixed order. The background goes
-        /// first because it updates dScale. Then come the fields, the hand rails, the point overlay, the
-        /// tool preview, the selection rectangle and selected points. The live scan points go last
-        /// so they stay on top.
+        /// first because it updates dScale. Then come the fields, the hand rails, the optional point
+        /// overlay, the tool preview, the selection rectangle and selected points. The live scan
+        /// points go last so they stay on top.
         /// </summary>
         public void picMain_Paint(object sender, PaintEventArgs e)
         {

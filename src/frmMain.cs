@@ -133,8 +133,8 @@ namespace RALTAVEL
                     // Write could throw away the start of a fast reply.
                     serialPort1.DiscardInBuffer();
                     serialPort1.DiscardOutBuffer();
-                    // The write starts at offset 0, the first header byte; iSendCount is counted
-                    // up by the receive thread meanwhile, so it is no offset.
+                    // The write starts at offset 0, the first header byte. iSendCount is no offset:
+                    // the receive loop counts its passes in it meanwhile.
                     serialPort1.Write(bsnd, 0, (int)(0 + 10));
                     #endregion
                 }
