@@ -833,13 +833,15 @@ namespace RALTAVEL
                     File.Delete("Project.bin");
                 }
                 strfile = "Project.bin";
-                // The communication mode is saved before the reset and restored afterwards, so a
-                // new project keeps the current mode.
+                // The communication mode and the model are saved before the reset and restored
+                // afterwards, so a new project keeps both.
                 int iCommunictionModeTmp = iCommunictionMode;
+                string model = ps.ModelNumber;
                 InitialUserData();
                 // ps is replaced before AllViewWindowsRefresh and GetConfiguration so that both
                 // work from the fresh defaults.
                 ps = new ProjectSerialize();
+                ps.ModelNumber = model;
                 AllViewWindowsRefresh();
                 iCommunictionMode = iCommunictionModeTmp;
                 GetConfiguration(ps);
