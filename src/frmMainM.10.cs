@@ -403,9 +403,6 @@ namespace RALTAVEL
             {
                 if (ps.ModelNumber != fDeviceType.ModelNumberChanged)
                 {
-                    // This runs while ps.ModelNumber still holds the old model; the new model is
-                    // stored on the next line.
-                    InitialUserData();
                     ps.ModelNumber = fDeviceType.ModelNumberChanged;
                     Microsoft.Win32.RegistryKey SoftWare = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("SoftWare", true);
                     Microsoft.Win32.RegistryKey TestUi = SoftWare.CreateSubKey("RALTAVEL");
@@ -484,6 +481,9 @@ namespace RALTAVEL
                             Program.dLaserZone1Distance = 12000;
                             break;
                     }
+                    // Runs after the switch, as after the constructor's, so the point arrays take
+                    // the new model's Program.iPointCountM.
+                    InitialUserData();
                     // Rebuilt after all Program fields are set, then picMain is invalidated so it
                     // repaints with the new angles.
                     InitTools();

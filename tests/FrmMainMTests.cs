@@ -8,7 +8,9 @@ namespace RALTAVEL.Tests
 {
     /// <summary>
     /// Each test opens a DE window; the modal windows it opens are closed as they come and kept
-    /// in Boxes. Program's geometry is given back at the end, for the tests run in any order.
+    /// in Boxes, but for 改变设备类型, which chooses RALTAVEL-2036DE. A box hides the window, so a
+    /// repaint that fails does not show one box after the other. Program's geometry is given
+    /// back at the end, for the tests run in any order.
     /// </summary>
     public class FrmMainMTests : IDisposable
     {
@@ -25,7 +27,8 @@ namespace RALTAVEL.Tests
         void CloseModal(object s, EventArgs e)
         {
             foreach (Form d in Application.OpenForms)
-                if (d.Modal) { Boxes.Add(d); d.Close(); return; }
+                if (d is changeDeviceType c) { c.ModelNumberChanged = "RALTAVEL-2036DE"; c.DialogResult = DialogResult.OK; return; }
+                else if (d.Modal) { Boxes.Add(d); d.Close(); f.Hide(); return; }
         }
 
         frmMainM Open(string model)
@@ -45,6 +48,15 @@ namespace RALTAVEL.Tests
             Program.dLaserZone1Distance = zone1;
             Program.dAngleResolutionM = resolution;
             Program.iPointCountM = countM;
+        }
+
+        [Fact]
+        public void AChangeFromA27DeToA36DeModelRepaintsWithoutAnError()
+        {
+            Call(Open("RALTAVEL-2027DE"), "changeDeviceType_Click", null, EventArgs.Empty);
+            f.picMain.Refresh();
+            Assert.Equal("RALTAVEL-2036DE", f.ps.ModelNumber);
+            Assert.Empty(Boxes);
         }
 
         [Fact]
