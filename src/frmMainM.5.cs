@@ -55,10 +55,10 @@ namespace RALTAVEL
             {
                 float lefttemp, righttemp, toptemp, bttemp;
                 lefttemp = 0.0f; righttemp = 0.0f; toptemp = 0.0f; bttemp = 0.0f;
-                // The array must hold at least Program.iPointCount entries. A shorter or null
+                // The array must hold at least Program.iPointCountM entries. A shorter or null
                 // array falls into the catch, which shows a message and returns an empty
                 // rectangle.
-                for (int j = 0; j < Program.iPointCount; j++)
+                for (int j = 0; j < Program.iPointCountM; j++)
                 {
                     if (lefttemp > pProtect[j].X) lefttemp = pProtect[j].X;
                     if (righttemp < pProtect[j].X) righttemp = pProtect[j].X;
