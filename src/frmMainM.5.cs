@@ -489,6 +489,7 @@ namespace RALTAVEL
                     frmEthernetConnect o = new frmEthernetConnect(CurrentIP);
                     if (o.ShowDialog() != DialogResult.OK)
                         return;
+                    Array.Copy(o.SelectRadarInfo.IpAddr, CurrentIP, 4);
                     // Convert.ToByte throws on text that is not a number from 0 to 255. The catch
                     // below shows that message, and no thread is started.
                     CurrentSubNet[0] = Convert.ToByte(tbSubNetMask1.Text);
