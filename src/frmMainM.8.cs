@@ -510,7 +510,10 @@ namespace RALTAVEL
                                         {
                                             if (DialogResult.Yes == MessageBox.Show(this, DisplayInfo, "设备类型匹配提示！", MessageBoxButtons.YesNo, MessageBoxIcon.Warning))
                                             {
+                                                // The address connected to is kept.
+                                                byte[] ip = (byte[])CurrentIP.Clone();
                                                 InitialUserData();
+                                                CurrentIP = ip;
                                                 ps.ModelNumber = ModelNumber;
                                                 GetConfiguration(ps);
                                                 AllViewWindowsRefresh();
