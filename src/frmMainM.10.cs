@@ -410,85 +410,94 @@ namespace RALTAVEL
                     // Runs only after ps.ModelNumber and the registry hold the new model, so it
                     // sees the new model.
                     GetConfiguration(ps);
-                    switch (ps.ModelNumber)
-                    {
-                        case "RALTAVEL-1227DE":
-                            // Point counts divide by Program.dAngleResolutionM, not
-                            // ps.devicePars.AngleResolution, so that value must be nonzero by the
-                            // time a model case runs.
-                            Program.dStartAngle = 48;
-                            Program.dEndAngle = 228;
-                            // (int) truncates the quotient. With Program.dAngleResolutionM at 0.12
-                            // this gives (228 + 48) / 0.12 = 2300, plus 1 = 2301 points. The same
-                            // formula repeats in every 228/48 case.
-                            Program.iPointCountM = (int)((Program.dEndAngle + Program.dStartAngle) / Program.dAngleResolutionM + 1);
-                            // Each model family sets the same angles. The 27 models use 48 and
-                            // 228, the 36 models use 0 and 360, and only dLaserZone1Distance
-                            // differs within a family.
-                            Program.dLaserZone1Distance = 12000;
-                            break;
-                        case "RALTAVEL-2027DE":
-                            Program.dStartAngle = 48;
-                            Program.dEndAngle = 228;
-                            Program.iPointCountM = (int)((Program.dEndAngle + Program.dStartAngle) / Program.dAngleResolutionM + 1);
-                            Program.dLaserZone1Distance = 20000;
-                            break;
-                        case "RALTAVEL-3027DE":
-                            Program.dStartAngle = 48;
-                            Program.dEndAngle = 228;
-                            Program.iPointCountM = (int)((Program.dEndAngle + Program.dStartAngle) / Program.dAngleResolutionM + 1);
-                            Program.dLaserZone1Distance = 30000;
-                            break;
-                        case "RALTAVEL-4027DE":
-                            Program.dStartAngle = 48;
-                            Program.dEndAngle = 228;
-                            Program.iPointCountM = (int)((Program.dEndAngle + Program.dStartAngle) / Program.dAngleResolutionM + 1);
-                            Program.dLaserZone1Distance = 40000;
-                            break;
-                        case "RALTAVEL-1236DE":
-                            Program.dStartAngle = 0;
-                            Program.dEndAngle = 360;
-                            // No +1 here: on a full 0 to 360 circle the two ends are the same
-                            // direction. With Program.dAngleResolutionM at 0.12 this gives 360 /
-                            // 0.12 = 3000 points.
-                            Program.iPointCountM = (int)((Program.dEndAngle + Program.dStartAngle) / Program.dAngleResolutionM);
-                            Program.dLaserZone1Distance = 12000;
-                            break;
-                        case "RALTAVEL-2036DE":
-                            Program.dStartAngle = 0;
-                            Program.dEndAngle = 360;
-                            Program.iPointCountM = (int)((Program.dEndAngle + Program.dStartAngle) / Program.dAngleResolutionM);
-                            Program.dLaserZone1Distance = 20000;
-                            break;
-                        case "RALTAVEL-3036DE":
-                            Program.dStartAngle = 0;
-                            Program.dEndAngle = 360;
-                            Program.iPointCountM = (int)((Program.dEndAngle + Program.dStartAngle) / Program.dAngleResolutionM);
-                            Program.dLaserZone1Distance = 30000;
-                            break;
-                        case "RALTAVEL-4036DE":
-                            Program.dStartAngle = 0;
-                            Program.dEndAngle = 360;
-                            Program.iPointCountM = (int)((Program.dEndAngle + Program.dStartAngle) / Program.dAngleResolutionM);
-                            Program.dLaserZone1Distance = 40000;
-                            break;
-                        // Any model string not listed gets the same angles, point count and
-                        // distance as RALTAVEL-1227DE.
-                        default:
-                            Program.dStartAngle = 48;
-                            Program.dEndAngle = 228;
-                            Program.iPointCountM = (int)((Program.dEndAngle + Program.dStartAngle) / Program.dAngleResolutionM + 1);
-                            Program.dLaserZone1Distance = 12000;
-                            break;
-                    }
-                    // Runs after the switch, as after the constructor's, so the point arrays take
-                    // the new model's Program.iPointCountM.
+                    SetModelGeometry(ps.ModelNumber);
+                    // Runs after SetModelGeometry, as after the constructor's switch, so the point
+                    // arrays take the new model's Program.iPointCountM.
                     InitialUserData();
                     // Rebuilt after all Program fields are set, then picMain is invalidated so it
                     // repaints with the new angles.
                     InitTools();
                     picMain.Invalidate();
                 }
+            }
+        }
+
+        /// <summary>
+        /// Sets the scan angles, point count and zone 1 distance of a model; 改变设备类型, a model
+        /// change at connect and the opening of another model's project call it.
+        /// </summary>
+        private void SetModelGeometry(string pModelNumber)
+        {
+            switch (pModelNumber)
+            {
+                case "RALTAVEL-1227DE":
+                    // Point counts divide by Program.dAngleResolutionM, not
+                    // ps.devicePars.AngleResolution, so that value must be nonzero by the
+                    // time a model case runs.
+                    Program.dStartAngle = 48;
+                    Program.dEndAngle = 228;
+                    // (int) truncates the quotient. With Program.dAngleResolutionM at 0.12
+                    // this gives (228 + 48) / 0.12 = 2300, plus 1 = 2301 points. The same
+                    // formula repeats in every 228/48 case.
+                    Program.iPointCountM = (int)((Program.dEndAngle + Program.dStartAngle) / Program.dAngleResolutionM + 1);
+                    // Each model family sets the same angles. The 27 models use 48 and
+                    // 228, the 36 models use 0 and 360, and only dLaserZone1Distance
+                    // differs within a family.
+                    Program.dLaserZone1Distance = 12000;
+                    break;
+                case "RALTAVEL-2027DE":
+                    Program.dStartAngle = 48;
+                    Program.dEndAngle = 228;
+                    Program.iPointCountM = (int)((Program.dEndAngle + Program.dStartAngle) / Program.dAngleResolutionM + 1);
+                    Program.dLaserZone1Distance = 20000;
+                    break;
+                case "RALTAVEL-3027DE":
+                    Program.dStartAngle = 48;
+                    Program.dEndAngle = 228;
+                    Program.iPointCountM = (int)((Program.dEndAngle + Program.dStartAngle) / Program.dAngleResolutionM + 1);
+                    Program.dLaserZone1Distance = 30000;
+                    break;
+                case "RALTAVEL-4027DE":
+                    Program.dStartAngle = 48;
+                    Program.dEndAngle = 228;
+                    Program.iPointCountM = (int)((Program.dEndAngle + Program.dStartAngle) / Program.dAngleResolutionM + 1);
+                    Program.dLaserZone1Distance = 40000;
+                    break;
+                case "RALTAVEL-1236DE":
+                    Program.dStartAngle = 0;
+                    Program.dEndAngle = 360;
+                    // No +1 here: on a full 0 to 360 circle the two ends are the same
+                    // direction. With Program.dAngleResolutionM at 0.12 this gives 360 /
+                    // 0.12 = 3000 points.
+                    Program.iPointCountM = (int)((Program.dEndAngle + Program.dStartAngle) / Program.dAngleResolutionM);
+                    Program.dLaserZone1Distance = 12000;
+                    break;
+                case "RALTAVEL-2036DE":
+                    Program.dStartAngle = 0;
+                    Program.dEndAngle = 360;
+                    Program.iPointCountM = (int)((Program.dEndAngle + Program.dStartAngle) / Program.dAngleResolutionM);
+                    Program.dLaserZone1Distance = 20000;
+                    break;
+                case "RALTAVEL-3036DE":
+                    Program.dStartAngle = 0;
+                    Program.dEndAngle = 360;
+                    Program.iPointCountM = (int)((Program.dEndAngle + Program.dStartAngle) / Program.dAngleResolutionM);
+                    Program.dLaserZone1Distance = 30000;
+                    break;
+                case "RALTAVEL-4036DE":
+                    Program.dStartAngle = 0;
+                    Program.dEndAngle = 360;
+                    Program.iPointCountM = (int)((Program.dEndAngle + Program.dStartAngle) / Program.dAngleResolutionM);
+                    Program.dLaserZone1Distance = 40000;
+                    break;
+                // Any model string not listed gets the same angles, point count and
+                // distance as RALTAVEL-1227DE.
+                default:
+                    Program.dStartAngle = 48;
+                    Program.dEndAngle = 228;
+                    Program.iPointCountM = (int)((Program.dEndAngle + Program.dStartAngle) / Program.dAngleResolutionM + 1);
+                    Program.dLaserZone1Distance = 12000;
+                    break;
             }
         }
 

@@ -39,6 +39,7 @@ namespace RALTAVEL
                     sMessage = strCurDevType + "，" + sWarning;
                     if (MessageBox.Show(this, sMessage, "设备类型改变告警", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) == DialogResult.OK)
                     {
+                        SetModelGeometry(psOpenFile.ModelNumber);
                         InitialUserData();
                         ps = psOpenFile;
                     }

@@ -510,7 +510,9 @@ namespace RALTAVEL
                                         {
                                             if (DialogResult.Yes == MessageBox.Show(this, DisplayInfo, "设备类型匹配提示！", MessageBoxButtons.YesNo, MessageBoxIcon.Warning))
                                             {
-                                                // The address connected to is kept.
+                                                // The new model's geometry sizes the point arrays;
+                                                // the address connected to is kept.
+                                                SetModelGeometry(ModelNumber);
                                                 byte[] ip = (byte[])CurrentIP.Clone();
                                                 InitialUserData();
                                                 CurrentIP = ip;
@@ -520,16 +522,6 @@ namespace RALTAVEL
                                                 RegistryKey RuleRegisterKey = Registry.CurrentUser.OpenSubKey("SoftWare", true);
                                                 RegistryKey RegisterKey2 = RuleRegisterKey.CreateSubKey("RALTAVEL");//检查是否有KLM项，没有则自动创建      
                                                 RegisterKey2.SetValue("ModelNumber", ps.ModelNumber, RegistryValueKind.String);//设置注册表参数
-                                                if (ps.ModelNumber == "RALTAVEL-1227DE" || ps.ModelNumber == "RALTAVEL-2027DE" || ps.ModelNumber == "RALTAVEL-3027DE" || ps.ModelNumber == "RALTAVEL-4027DE")
-                                                {
-                                                    Program.dStartAngle = 48;
-                                                    Program.dEndAngle = 228;
-                                                }
-                                                else
-                                                {
-                                                    Program.dStartAngle = 0;
-                                                    Program.dEndAngle = 360;
-                                                }
                                                 iCommunictionMode = 17;
                                                 ReadDevicePars();
                                             }
