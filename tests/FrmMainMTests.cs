@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -18,17 +22,32 @@ namespace RALTAVEL.Tests
         readonly double start = Program.dStartAngle, end = Program.dEndAngle, zone1 = Program.dLaserZone1Distance, resolution = Program.dAngleResolutionM;
         readonly int countM = Program.iPointCountM;
         readonly List<Form> Boxes = new List<Form>();
+        readonly System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 100 };
         frmMainM f;
 
         static object Call(frmMainM f, string name, params object[] args) => typeof(frmMainM).GetMethod(name, Any).Invoke(f, args);
 
-        public FrmMainMTests() => Application.Idle += CloseModal;
+        public FrmMainMTests()
+        {
+            closer.Tick += CloseModal;
+            closer.Start();
+        }
 
         void CloseModal(object s, EventArgs e)
         {
-            foreach (Form d in Application.OpenForms)
+            for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
+            {
+                Form d = Application.OpenForms[i];
                 if (d is changeDeviceType c) { c.ModelNumberChanged = "RALTAVEL-2036DE"; c.DialogResult = DialogResult.OK; return; }
-                else if (d.Modal) { Boxes.Add(d); d.Close(); f.Hide(); return; }
+                if (d.Modal) { Boxes.Add(d); d.Close(); f.Hide(); return; }
+            }
+        }
+
+        /// <summary>Runs the window's events until done, for 30 s at most.</summary>
+        static void Until(Func<bool> done)
+        {
+            for (int i = 0; i < 300 && !done(); i++) { Application.DoEvents(); Thread.Sleep(100); }
+            Assert.True(done());
         }
 
         frmMainM Open(string model)
@@ -40,7 +59,7 @@ namespace RALTAVEL.Tests
 
         public void Dispose()
         {
-            Application.Idle -= CloseModal;
+            closer.Dispose();
             typeof(frmMainM).GetField("bSaved", Any).SetValue(f, true);
             f.Close();
             Program.dStartAngle = start;
@@ -57,6 +76,44 @@ namespace RALTAVEL.Tests
             f.picMain.Refresh();
             Assert.Equal("RALTAVEL-2036DE", f.ps.ModelNumber);
             Assert.Empty(Boxes);
+        }
+
+        [Fact]
+        public void DeviceParametersWrittenToTheScannerAreReadBack()
+        {
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Scanner.exe");
+            var run = new ProcessStartInfo("mono", $"\"{exe}\" RALTAVEL-2027DE 127.0.0.1") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            using (Process device = Process.Start(run))
+            {
+                try
+                {
+                    device.StandardOutput.ReadLine();
+                    // Connects as tsbConnect_Click does once frmEthernetConnect has chosen the device.
+                    Open("RALTAVEL-2027DE").iCommunicationSelection = 1;
+                    new byte[] { 127, 0, 0, 1 }.CopyTo(f.CurrentIP, 0);
+                    typeof(frmMainM).GetField("tcpClient", Any).SetValue(f, new TcpClient());
+                    f.threadReceiveAndSend = new Thread(() => Call(f, "ReceiveAndSendThreadTcp")) { IsBackground = true };
+                    f.threadReceiveAndSend.Start();
+                    Until(() => f.iCommunictionMode == 2);
+
+                    f.ps.devicePars.MotorSpeed = 20;
+                    f.ps.devicePars.AngleResolution = 0.24;
+                    Call(f, "bnWriteDevicePars_Click", null, EventArgs.Empty);
+                    Until(() => f.iCommunictionMode == 2);
+                    f.ps.devicePars.MotorSpeed = 0;
+                    f.ps.devicePars.AngleResolution = 0;
+                    Call(f, "bnReadDevicePars_Click", null, EventArgs.Empty);
+                    Until(() => f.iCommunictionMode == 2);
+                    Assert.Equal(20, f.ps.devicePars.MotorSpeed);
+                    Assert.Equal(0.24, f.ps.devicePars.AngleResolution);
+                }
+                finally
+                {
+                    Call(f, "tsbDisconnect_Click", null, EventArgs.Empty);
+                    Until(() => !f.threadReceiveAndSend.IsAlive);
+                    device.Kill();
+                }
+            }
         }
 
         [Fact]
