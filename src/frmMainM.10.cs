@@ -411,8 +411,8 @@ namespace RALTAVEL
                     // sees the new model.
                     GetConfiguration(ps);
                     SetModelGeometry(ps.ModelNumber);
-                    // Runs after SetModelGeometry, as after the constructor's switch, so the point
-                    // arrays take the new model's Program.iPointCountM.
+                    // Runs after SetModelGeometry, as Form1_Load runs it after the constructor's,
+                    // so the point arrays take the new model's Program.iPointCountM.
                     InitialUserData();
                     // Rebuilt after all Program fields are set, then picMain is invalidated so it
                     // repaints with the new angles.
@@ -423,8 +423,8 @@ namespace RALTAVEL
         }
 
         /// <summary>
-        /// Sets the scan angles, point count and zone 1 distance of a model; 改变设备类型, a model
-        /// change at connect and the opening of another model's project call it.
+        /// Sets the scan angles, point count and zone 1 distance of a model; the constructor,
+        /// 改变设备类型, a model change at connect and the opening of another model's project call it.
         /// </summary>
         private void SetModelGeometry(string pModelNumber)
         {

@@ -655,69 +655,7 @@ namespace RALTAVEL
             ps.ModelNumber = pModelNumber;
             
             //set different parameters according to differnet models which are distinctive from each other in measureing distance
-            switch(ps.ModelNumber)
-            {
-                case "RALTAVEL-1227DE":
-                    Program.dStartAngle = 48;
-                    Program.dEndAngle = 228;
-                    // For the 27DE models, (228 + 48) / resolution + 1 counts both ends of the
-                    // sweep. At a resolution of 0.5 that is 276 / 0.5 + 1 = 553 points. The cast
-                    // drops any fraction.
-                    Program.iPointCountM = (int)((Program.dEndAngle + Program.dStartAngle)/(Program.dAngleResolutionM) + 1);
-                    Program.dLaserZone1Distance = 12000;
-                    break;
-                case "RALTAVEL-2027DE":
-                    Program.dStartAngle = 48;
-                    Program.dEndAngle = 228;
-                    Program.iPointCountM = (int)((Program.dEndAngle + Program.dStartAngle) / (Program.dAngleResolutionM) + 1);
-                    Program.dLaserZone1Distance = 20000;
-                    break;
-                case "RALTAVEL-3027DE":
-                    Program.dStartAngle = 48;
-                    Program.dEndAngle = 228;
-                    Program.iPointCountM = (int)((Program.dEndAngle + Program.dStartAngle) / (Program.dAngleResolutionM) + 1);
-                    Program.dLaserZone1Distance = 30000;
-                    break;
-                case "RALTAVEL-4027DE":
-                    Program.dStartAngle = 48;
-                    Program.dEndAngle = 228;
-                    Program.iPointCountM = (int)((Program.dEndAngle + Program.dStartAngle) / (Program.dAngleResolutionM) + 1);
-                    Program.dLaserZone1Distance = 40000;
-                    break;
-                case "RALTAVEL-1236DE":
-                    Program.dStartAngle = 0;
-                    Program.dEndAngle = 360;
-                    // The 36DE models cover a full circle, where 0 and 360 are the same direction,
-                    // so no end point is added. At 0.5 that gives 720 points.
-                    Program.iPointCountM = (int)((Program.dEndAngle + Program.dStartAngle) / (Program.dAngleResolutionM));
-                    Program.dLaserZone1Distance = 12000;
-                    break;
-                case "RALTAVEL-2036DE":
-                    Program.dStartAngle = 0;
-                    Program.dEndAngle = 360;
-                    Program.iPointCountM = (int)((Program.dEndAngle + Program.dStartAngle) / (Program.dAngleResolutionM));
-                    Program.dLaserZone1Distance = 20000;
-                    break;
-                case "RALTAVEL-3036DE":
-                    Program.dStartAngle = 0;
-                    Program.dEndAngle = 360;
-                    Program.iPointCountM = (int)((Program.dEndAngle + Program.dStartAngle) / (Program.dAngleResolutionM));
-                    Program.dLaserZone1Distance = 30000;
-                    break;
-                case "RALTAVEL-4036DE":
-                    Program.dStartAngle = 0;
-                    Program.dEndAngle = 360;
-                    Program.iPointCountM = (int)((Program.dEndAngle + Program.dStartAngle) / (Program.dAngleResolutionM));
-                    Program.dLaserZone1Distance = 40000;
-                    break;
-                // An unrecognised model string gets the 1227DE settings.
-                default:
-                    Program.dStartAngle = 48;
-                    Program.dEndAngle = 228;
-                    Program.iPointCountM = (int)((Program.dEndAngle + Program.dStartAngle) / (Program.dAngleResolutionM) + 1);
-                    Program.dLaserZone1Distance = 12000;
-                    break;
-            }
+            SetModelGeometry(ps.ModelNumber);
             
 
         }
