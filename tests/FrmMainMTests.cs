@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.IO;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
@@ -81,13 +80,10 @@ namespace RALTAVEL.Tests
         [Fact]
         public void DeviceParametersWrittenToTheScannerAreReadBack()
         {
-            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Scanner.exe");
-            var run = new ProcessStartInfo("mono", $"\"{exe}\" RALTAVEL-2027DE 127.0.0.1") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
-            using (Process device = Process.Start(run))
+            using (Process device = ScannerTests.StartScanner("RALTAVEL-2027DE"))
             {
                 try
                 {
-                    device.StandardOutput.ReadLine();
                     // Connects as tsbConnect_Click does once frmEthernetConnect has chosen the device.
                     Open("RALTAVEL-2027DE").iCommunicationSelection = 1;
                     new byte[] { 127, 0, 0, 1 }.CopyTo(f.CurrentIP, 0);

@@ -24,19 +24,28 @@ namespace RALTAVEL.Tests
         }
 
         /// <summary>
-        /// Starts the scanner stand-in on 127.0.0.1 and runs the job on a worker while frmMain runs;
-        /// the message boxes the job shows are closed as they come. The stand-in's output is
+        /// Starts the scanner stand-in on 127.0.0.1 and returns once it listens. Its output is
         /// redirected, so it holds none of the runner's pipes open.
         /// </summary>
-        static void WithScanner(string model, Action<frmMain> job)
+        internal static Process StartScanner(string model)
         {
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Scanner.exe");
             var start = new ProcessStartInfo("mono", $"\"{exe}\" {model} 127.0.0.1") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
-            using (Process device = Process.Start(start))
+            Process device = Process.Start(start);
+            device.StandardOutput.ReadLine();
+            return device;
+        }
+
+        /// <summary>
+        /// Starts the scanner stand-in and runs the job on a worker while frmMain runs; the message
+        /// boxes the job shows are closed as they come.
+        /// </summary>
+        static void WithScanner(string model, Action<frmMain> job)
+        {
+            using (Process device = StartScanner(model))
             {
                 try
                 {
-                    device.StandardOutput.ReadLine();
                     var f = new frmMain(model);
                     Exception failure = null;
                     var boxes = new System.Windows.Forms.Timer { Interval = 100 };
