@@ -96,14 +96,15 @@ namespace RALTAVEL
                                     {
                                         iNewId = getAngleID(getAngel(sp.p.X + dX, sp.p.Y + dY));
                                         if (iNewId <= iRight || iNewId >= iLeft) continue;
-                                        sp.p.X += dX;
-                                        sp.p.Y += dY;
                                         iOldId = sp.id;
-                                        sp.id = iNewId;
                                         // Same order rule as above: clear the old index, then
                                         // write the new one, so a point whose index is unchanged
-                                        // is kept.
-                                        pProtectField[iOldId] = PointF.Empty;
+                                        // is kept. The old index is cleared only while it still
+                                        // holds this point.
+                                        if (pProtectField[iOldId] == sp.p) pProtectField[iOldId] = PointF.Empty;
+                                        sp.p.X += dX;
+                                        sp.p.Y += dY;
+                                        sp.id = iNewId;
                                         pProtectField[iNewId] = sp.p;
                                         alSelected[i] = sp;
                                     }
@@ -126,10 +127,10 @@ namespace RALTAVEL
                                         iNewId = getAngleID(getAngel(sp.p.X + dX, sp.p.Y + dY));
                                         if (iNewId <= iRight || iNewId >= iLeft) continue;
                                         iOldId = sp.id;
+                                        if (pProtectField[iOldId] == sp.p) pProtectField[iOldId] = PointF.Empty;
                                         sp.p.X += dX;
                                         sp.p.Y += dY;
                                         sp.id = iNewId;
-                                        pProtectField[iOldId] = PointF.Empty;
                                         pProtectField[iNewId] = sp.p;
                                         alSelected[i] = sp;
                                     }
@@ -162,10 +163,10 @@ namespace RALTAVEL
                                             iNewId = getAngleID(getAngel(sp.p.X + dX, sp.p.Y + dY));
                                             if (iNewId <= iRight || iNewId >= iLeft) continue;
                                             iOldId = sp.id;
+                                            if (pAlarmField[iOldId] == sp.p) pAlarmField[iOldId] = PointF.Empty;
                                             sp.p.X += dX;
                                             sp.p.Y += dY;
                                             sp.id = iNewId;
-                                            pAlarmField[iOldId] = PointF.Empty;
                                             pAlarmField[iNewId] = sp.p;
                                             alSelected[i] = sp;
                                         }
@@ -183,10 +184,10 @@ namespace RALTAVEL
                                             iNewId = getAngleID(getAngel(sp.p.X + dX, sp.p.Y + dY));
                                             if (iNewId <= iRight || iNewId >= iLeft) continue;
                                             iOldId = sp.id;
+                                            if (pAlarmField[iOldId] == sp.p) pAlarmField[iOldId] = PointF.Empty;
                                             sp.p.X += dX;
                                             sp.p.Y += dY;
                                             sp.id = iNewId;
-                                            pAlarmField[iOldId] = PointF.Empty;
                                             pAlarmField[iNewId] = sp.p;
                                             alSelected[i] = sp;
                                         }
@@ -218,10 +219,10 @@ namespace RALTAVEL
                                         iNewId = getAngleID(getAngel(sp.p.X + dX, sp.p.Y + dY));
                                         if (iNewId <= iRight || iNewId >= iLeft) continue;
                                         iOldId = sp.id;
+                                        if (pProtectZone3[iOldId] == sp.p) pProtectZone3[iOldId] = PointF.Empty;
                                         sp.p.X += dX;
                                         sp.p.Y += dY;
                                         sp.id = iNewId;
-                                        pProtectZone3[iOldId] = PointF.Empty;
                                         pProtectZone3[iNewId] = sp.p;
                                         alSelected[i] = sp;
                                     }
@@ -239,10 +240,10 @@ namespace RALTAVEL
                                         iOldId = sp.id;
                                         iNewId = getAngleID(getAngel(sp.p.X + dX, sp.p.Y + dY));
                                         if (iNewId <= iRight || iNewId >= iLeft) continue;
+                                        if (pProtectZone3[iOldId] == sp.p) pProtectZone3[iOldId] = PointF.Empty;
                                         sp.p.X += dX;
                                         sp.p.Y += dY;
                                         sp.id = iNewId;
-                                        pProtectZone3[iOldId] = PointF.Empty;
                                         pProtectZone3[iNewId] = sp.p;
                                         alSelected[i] = sp;
                                     }
@@ -299,12 +300,12 @@ namespace RALTAVEL
                 else
                 {
                     // Rubber-band selection: width and height are absolute values, and the origin
-                    // moves to the cursor when dragging left or up. Copy stays disabled while a
-                    // new box is drawn.
+                    // moves to the cursor when dragging left or up, and back to the anchor
+                    // otherwise. Copy stays disabled while a new box is drawn.
                     recSelected.Width = Math.Abs(e.X - pSelRectLeft.X);
                     recSelected.Height = Math.Abs(e.Y - pSelRectLeft.Y);
-                    if (e.X < pSelRectLeft.X) recSelected.X = e.X;
-                    if (e.Y < pSelRectLeft.Y) recSelected.Y = e.Y;
+                    recSelected.X = Math.Min(e.X, pSelRectLeft.X);
+                    recSelected.Y = Math.Min(e.Y, pSelRectLeft.Y);
                     tsbCopy.Enabled = false;
                 }
                 picMain.Invalidate();
@@ -570,14 +571,8 @@ namespace RALTAVEL
                 // Same rubber-band rule as the move tool, but for the protective zone box.
                 SelectedProtectZoneRect.Width = Math.Abs(e.X - pSelRectLeft.X);
                 SelectedProtectZoneRect.Height = Math.Abs(e.Y - pSelRectLeft.Y);
-                if (e.X < pSelRectLeft.X)
-                {
-                    SelectedProtectZoneRect.X = e.X;
-                }
-                if (e.Y < pSelRectLeft.Y)
-                {
-                    SelectedProtectZoneRect.Y = e.Y;
-                }
+                SelectedProtectZoneRect.X = Math.Min(e.X, pSelRectLeft.X);
+                SelectedProtectZoneRect.Y = Math.Min(e.Y, pSelRectLeft.Y);
                 picMain.Invalidate();
             }
         }

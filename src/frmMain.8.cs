@@ -201,10 +201,8 @@ namespace RALTAVEL
 					// the release point only on an axis where the drag went left or up.
 					recSelected.Width = Math.Abs(e.X - pSelRectLeft.X);
 					recSelected.Height = Math.Abs(e.Y - pSelRectLeft.Y);
-					if (e.X < pSelRectLeft.X)
-						recSelected.X = e.X;
-					if (e.Y < pSelRectLeft.Y)
-						recSelected.Y = e.Y;
+					recSelected.X = Math.Min(e.X, pSelRectLeft.X);
+					recSelected.Y = Math.Min(e.Y, pSelRectLeft.Y);
 					if (iFieldSelected == 0)
 					{
 						GetSelectedPoints(pProtectField);
