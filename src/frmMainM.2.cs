@@ -253,6 +253,7 @@ namespace RALTAVEL
                 {
                     //存储readwrite数据的类     
                     BinaryFormatter R_bf = new BinaryFormatter();
+                    R_bf.Binder = new ProjectSerializeBinder();
                     //从文件strm中反序列化构造对象objread     
                     psOpenFile = (ProjectSerialize)R_bf.Deserialize(strm);
                 }
