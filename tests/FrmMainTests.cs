@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -122,6 +123,40 @@ namespace RALTAVEL.Tests
             Assert.False(opened.pfProtectZone2[up].IsEmpty);
             Assert.True(opened.pfProtectZone1[aside].IsEmpty);
             Assert.True(opened.pfProtectZone1[right].IsEmpty);
+        }
+
+        static void Mouse(frmMain f, string what, MouseButtons button, float x, float y) =>
+            typeof(Control).GetMethod("OnMouse" + what, Any).Invoke(f.picMain, new object[] { new MouseEventArgs(button, 1, (int)Math.Round(x), (int)Math.Round(y), 0) });
+
+        /// <summary>
+        /// Selects the points around the top of a drawn sector with a box first dragged past its
+        /// anchor and back, then drags them to the left, to higher angles.
+        /// </summary>
+        [Fact]
+        public void DraggingSelectedPointsAlongTheZoneKeepsEveryPoint()
+        {
+            frmMain f = new frmMain("RALTAVEL-0827BP");
+            try
+            {
+                f.Show();
+                Pie(f, "tsbProtectField", 100, 100, -100, 100);
+                PointF top = ((PointF[])Get(f, "pProtectField"))[(int)(135 / Program.dAngleResolution)];
+                ((ToolStripButton)Get(f, "tsbSelect")).PerformClick();
+                Mouse(f, "Down", MouseButtons.Left, top.X - 10, top.Y - 10);
+                Mouse(f, "Move", MouseButtons.Left, top.X - 40, top.Y + 10);
+                Mouse(f, "Move", MouseButtons.Left, top.X + 10, top.Y + 10);
+                Mouse(f, "Up", MouseButtons.Left, top.X + 10, top.Y + 10);
+                Mouse(f, "Down", MouseButtons.Left, top.X, top.Y);
+                Mouse(f, "Move", MouseButtons.Left, top.X - 3, top.Y);
+                Mouse(f, "Up", MouseButtons.Left, top.X - 3, top.Y);
+                Assert.True(f.alSelected.Count > 20);
+                PointF[] field = (PointF[])Get(f, "pProtectField");
+                Assert.All(f.alSelected.Cast<Selectedpoint>(), sp => Assert.False(field[sp.id].IsEmpty));
+            }
+            finally
+            {
+                CloseSaved(f);
+            }
         }
 
         [Fact]
