@@ -32,8 +32,8 @@ namespace RALTAVEL
                             recSelected = default(RectangleF);
                             // The rubber band starts at the press point; its size is set on
                             // release.
-                            recSelected.X = (float)e.Location.X;
-                            recSelected.Y = (float)e.Location.Y;
+                            recSelected.X = e.Location.X;
+                            recSelected.Y = e.Location.Y;
                             pSelRectLeft = e.Location;
                             if (iFieldSelected == 0)
                             {
@@ -42,17 +42,16 @@ namespace RALTAVEL
                                     // The hit test is a ±3 px square around each point. The loop
                                     // stops at the lowest-index hit, so a click picks at most one
                                     // point.
-                                    if ((float)e.X <= pProtectField[i].X + 3f &&
-                                        (float)e.X >= pProtectField[i].X - 3f && (float)e.Y <= pProtectField[i].Y + 3f &&
-                                        (float)e.Y >= pProtectField[i].Y - 3f)
+                                    if (e.X <= pProtectField[i].X + 3f &&
+                                        e.X >= pProtectField[i].X - 3f && e.Y <= pProtectField[i].Y + 3f &&
+                                        e.Y >= pProtectField[i].Y - 3f)
                                     {
-                                        Selectedpoint selectedpoint;
-                                        selectedpoint = default(Selectedpoint);
-                                        selectedpoint.id = i;
-                                        selectedpoint.p = pProtectField[i];
-                                        pCurrentSelectPoint = selectedpoint.p;
-                                        iCurrentSelectPointId = selectedpoint.id;
-                                        alSelected.Add(selectedpoint);
+                                        Selectedpoint sp = default(Selectedpoint);
+                                        sp.id = i;
+                                        sp.p = pProtectField[i];
+                                        pCurrentSelectPoint = sp.p;
+                                        iCurrentSelectPointId = sp.id;
+                                        alSelected.Add(sp);
                                         break;
                                     }
                                 }
@@ -61,18 +60,17 @@ namespace RALTAVEL
                             {
                                 for (int j = 0; j < Program.iPointCount; j++)
                                 {
-                                    if ((float)e.X <= pAlarmField[j].X + 3f &&
-                                        (float)e.X >= pAlarmField[j].X - 3f &&
-                                        (float)e.Y <= pAlarmField[j].Y + 3f &&
-                                        (float)e.Y >= pAlarmField[j].Y - 3f)
+                                    if (e.X <= pAlarmField[j].X + 3f &&
+                                        e.X >= pAlarmField[j].X - 3f &&
+                                        e.Y <= pAlarmField[j].Y + 3f &&
+                                        e.Y >= pAlarmField[j].Y - 3f)
                                     {
-                                        Selectedpoint selectedpoint2;
-                                        selectedpoint2 = default(Selectedpoint);
-                                        selectedpoint2.id = j;
-                                        selectedpoint2.p = pAlarmField[j];
-                                        pCurrentSelectPoint = selectedpoint2.p;
-                                        iCurrentSelectPointId = selectedpoint2.id;
-                                        alSelected.Add(selectedpoint2);
+                                        Selectedpoint sp = default(Selectedpoint);
+                                        sp.id = j;
+                                        sp.p = pAlarmField[j];
+                                        pCurrentSelectPoint = sp.p;
+                                        iCurrentSelectPointId = sp.id;
+                                        alSelected.Add(sp);
                                         break;
                                     }
                                 }
@@ -81,18 +79,17 @@ namespace RALTAVEL
                             {
                                 for (int k = 0; k < Program.iPointCount; k++)
                                 {
-                                    if ((float)e.X <= pProtectZone3[k].X + 3f &&
-                                        (float)e.X >= pProtectZone3[k].X - 3f &&
-                                        (float)e.Y <= pProtectZone3[k].Y + 3f &&
-                                        (float)e.Y >= pProtectZone3[k].Y - 3f)
+                                    if (e.X <= pProtectZone3[k].X + 3f &&
+                                        e.X >= pProtectZone3[k].X - 3f &&
+                                        e.Y <= pProtectZone3[k].Y + 3f &&
+                                        e.Y >= pProtectZone3[k].Y - 3f)
                                     {
-                                        Selectedpoint selectedpoint3;
-                                        selectedpoint3 = default(Selectedpoint);
-                                        selectedpoint3.id = k;
-                                        selectedpoint3.p = pProtectZone3[k];
-                                        pCurrentSelectPoint = selectedpoint3.p;
-                                        iCurrentSelectPointId = selectedpoint3.id;
-                                        alSelected.Add(selectedpoint3);
+                                        Selectedpoint sp = default(Selectedpoint);
+                                        sp.id = k;
+                                        sp.p = pProtectZone3[k];
+                                        pCurrentSelectPoint = sp.p;
+                                        iCurrentSelectPointId = sp.id;
+                                        alSelected.Add(sp);
                                         break;
                                     }
                                 }
@@ -199,18 +196,18 @@ namespace RALTAVEL
                     // Mode 0 reads ptsScan, not pts, and skips points that map to empty.
                     for (int i = 0; i < Program.iPointCountM; i++)
                     {
-                        PointF pointF = PhysicsToScreen(ptsScan[i]);
-                        if (pointF.IsEmpty)
+                        PointF p = PhysicsToScreen(ptsScan[i]);
+                        if (p.IsEmpty)
                         {
                             continue;
                         }
-                        RectangleF rectangleF = new RectangleF(pointF.X - 2f, pointF.Y - 2f, 4f, 4f);
-                        SolidBrush solidBrush = new SolidBrush(cls[Intensity1[i]]);
-                        g.FillRectangle(solidBrush, rectangleF);
+                        RectangleF rec = new RectangleF(p.X - 2f, p.Y - 2f, 4f, 4f);
+                        SolidBrush sb = new SolidBrush(cls[Intensity1[i]]);
+                        g.FillRectangle(sb, rec);
                     }
                     return;
                 }
-                PointF[] array = new PointF[Program.iPointCountM];
+                PointF[] pPolygon = new PointF[Program.iPointCountM];
                 for (int j = 0; j < Program.iPointCountM; j++)
                 {
                     ptsScanScreen[j] = PhysicsToScreen(pts[j]);
@@ -218,14 +215,14 @@ namespace RALTAVEL
                     {
                         // A missing point becomes the centre rather than being dropped, so the
                         // polygon keeps one vertex per index and dips to the centre at gaps.
-                        array[j] = new PointF(iCenterX, iCenterY);
+                        pPolygon[j] = new PointF(iCenterX, iCenterY);
                     }
                     else
                     {
-                        array[j] = ptsScanScreen[j];
+                        pPolygon[j] = ptsScanScreen[j];
                     }
                 }
-                g.DrawPolygon(Pens.Cyan, array);
+                g.DrawPolygon(Pens.Cyan, pPolygon);
             }
             catch (Exception ex)
             {
@@ -241,19 +238,19 @@ namespace RALTAVEL
         /// </summary>
         private int getAngleID(double dAngle)
         {
-            int num = 0;
-            num = (int)(dAngle / (double)Program.dAngleResolutionM);
-            if (dAngle - (double)(num * Program.dAngleResolutionM) > (double)Program.dAngleResolutionM / 2.0)
+            int iAngleID = 0;
+            iAngleID = (int)(dAngle / Program.dAngleResolutionM);
+            if (dAngle - iAngleID * Program.dAngleResolutionM > Program.dAngleResolutionM / 2.0)
             {
-                num++;
+                iAngleID++;
             }
             // A full turn wraps to 0. With 0.5, 359.8 rounds to 720, which equals 360 / 0.5, so
             // the index becomes 0.
-            if (num >= (int)(360.0 / (double)Program.dAngleResolutionM))
+            if (iAngleID >= (int)(360.0 / Program.dAngleResolutionM))
             {
-                num = 0;
+                iAngleID = 0;
             }
-            return num;
+            return iAngleID;
         }
 
         /// <summary>
@@ -264,43 +261,43 @@ namespace RALTAVEL
         {
             try
             {
-                double num = 0.0;
+                double dAngle = 0.0;
                 switch (iRotateAngle)
                 {
                     case 0:
                         // Screen y grows downward, so iCenterY - y makes angles run
                         // counter-clockwise as plotted. The other cases are the same view rotated.
-                        num = 180.0 * Math.Atan2(iCenterY - y, x - iCenterX) / Math.PI;
+                        dAngle = 180.0 * Math.Atan2(iCenterY - y, x - iCenterX) / Math.PI;
                         break;
                     case 180:
-                        num = 180.0 * Math.Atan2(0f - iCenterY + y, 0f - x + iCenterX) / Math.PI;
+                        dAngle = 180.0 * Math.Atan2(-iCenterY + y, -x + iCenterX) / Math.PI;
                         break;
                     case -90:
-                        num = 180.0 * Math.Atan2(iCenterX - x, iCenterY - y) / Math.PI;
+                        dAngle = 180.0 * Math.Atan2(iCenterX - x, iCenterY - y) / Math.PI;
                         break;
                     case 90:
-                        num = 180.0 * Math.Atan2(0f - iCenterX + x, 0f - iCenterY + y) / Math.PI;
+                        dAngle = 180.0 * Math.Atan2(-iCenterX + x, -iCenterY + y) / Math.PI;
                         break;
                 }
-                if (num < 0.0)
+                if (dAngle < 0.0)
                 {
-                    num += 360.0;
+                    dAngle += 360.0;
                 }
                 // Rounds half-up to the grid. With 0.5, 10.3 degrees becomes 10.5 and 10.2 becomes
                 // 10.0.
-                int num2 = (int)(num / (double)Program.dAngleResolutionM);
-                if (num - (double)(num2 * Program.dAngleResolutionM) > (double)Program.dAngleResolutionM / 2.0)
+                int iAngleID = (int)(dAngle / Program.dAngleResolutionM);
+                if (dAngle - iAngleID * Program.dAngleResolutionM > Program.dAngleResolutionM / 2.0)
                 {
-                    num2++;
+                    iAngleID++;
                 }
-                num = (double)(num2 * Program.dAngleResolutionM);
+                dAngle = iAngleID * Program.dAngleResolutionM;
                 // Rounding can reach exactly 360, for example 359.8 with 0.5. That is folded to 0
                 // to keep the range [0, 360).
-                if (num == 360.0)
+                if (dAngle == 360.0)
                 {
-                    num = 0.0;
+                    dAngle = 0.0;
                 }
-                return num;
+                return dAngle;
             }
             catch (Exception)
             {
@@ -318,63 +315,63 @@ namespace RALTAVEL
         {
             try
             {
-                PointF empty = PointF.Empty;
+                PointF pRes = PointF.Empty;
                 // This is the distance in pixels. Pixels * dScale / 100 gives the physical range
                 // compared against the zone limit.
-                double num = Math.Sqrt(Math.Pow(x - iCenterX, 2.0) + Math.Pow(y - iCenterY, 2.0));
+                double dDistance = Math.Sqrt(Math.Pow(x - iCenterX, 2.0) + Math.Pow(y - iCenterY, 2.0));
                 // WorkMode 2 limits each field by its own zone distance. Mode 1 and any other mode
                 // limit every field by zone 1.
                 if (ps.WorkMode == 1)
                 {
                     // Example: dScale 50 and a limit of 10 allow 20 px, so a click 30 px out (15
                     // physical) is pulled in to 20 px.
-                    if (num * dScale / 100.0 > (double)Program.dLaserZone1Distance)
+                    if (dDistance * dScale / 100.0 > Program.dLaserZone1Distance)
                     {
-                        num = (double)Program.dLaserZone1Distance * 100.0 / dScale;
+                        dDistance = Program.dLaserZone1Distance * 100.0 / dScale;
                     }
                 }
                 else if (ps.WorkMode == 2)
                 {
                     if (iFieldSelected == 0)
                     {
-                        if (num * dScale / 100.0 > (double)Program.dLaserZone1Distance)
+                        if (dDistance * dScale / 100.0 > Program.dLaserZone1Distance)
                         {
-                            num = (double)Program.dLaserZone1Distance * 100.0 / dScale;
+                            dDistance = Program.dLaserZone1Distance * 100.0 / dScale;
                         }
                     }
                     else if (iFieldSelected == 1)
                     {
-                        if (num * dScale / 100.0 > (double)Program.dLaserZone2Distance)
+                        if (dDistance * dScale / 100.0 > Program.dLaserZone2Distance)
                         {
-                            num = (double)Program.dLaserZone2Distance * 100.0 / dScale;
+                            dDistance = Program.dLaserZone2Distance * 100.0 / dScale;
                         }
                     }
-                    else if (iFieldSelected == 2 && num * dScale / 100.0 > (double)Program.dLaserZone3Distance)
+                    else if (iFieldSelected == 2 && dDistance * dScale / 100.0 > Program.dLaserZone3Distance)
                     {
-                        num = (double)Program.dLaserZone3Distance * 100.0 / dScale;
+                        dDistance = Program.dLaserZone3Distance * 100.0 / dScale;
                     }
                 }
-                else if (num * dScale / 100.0 > (double)Program.dLaserZone1Distance)
+                else if (dDistance * dScale / 100.0 > Program.dLaserZone1Distance)
                 {
-                    num = (double)Program.dLaserZone1Distance * 100.0 / dScale;
+                    dDistance = Program.dLaserZone1Distance * 100.0 / dScale;
                 }
                 // Clicks inside the dead radius are rejected. With dRadiusDead 1 and dScale 50
                 // that is anything within 2 px.
-                double num2 = (double)ps.dRadiusDead * 100.0 / dScale;
-                if (num < num2)
+                double dR = ps.dRadiusDead * 100.0 / dScale;
+                if (dDistance < dR)
                 {
                     return PointF.Empty;
                 }
                 // 275 degrees splits the sector outside the field. From 275 up to 360 -
                 // dStartAngle the point snaps to the start ray at -dStartAngle, and from dEndAngle
                 // up to 275 it snaps to the end ray. The radius is kept.
-                if (angel >= 275.0 && angel < 360.0 - (double)Program.dStartAngle)
+                if (angel >= 275.0 && angel < 360.0 - Program.dStartAngle)
                 {
                     // Freehand drawing (tool 1) gets no point here instead of a snapped one, so it
                     // writes nothing in the blind sector.
                     if (iToolType == 1)
                     {
-                        empty = PointF.Empty;
+                        pRes = PointF.Empty;
                     }
                     else if (iToolType == 2 || iToolType == 3 || iToolType == 0)
                     {
@@ -385,49 +382,49 @@ namespace RALTAVEL
                             // repeat for every ray in this file and must stay in step with
                             // getAngel.
                             case 0:
-                                empty.X = (float)(num * Math.Cos((double)(0f - Program.dStartAngle) * Math.PI / 180.0)) + iCenterX;
-                                empty.Y = iCenterY - (float)(num * Math.Sin((double)(0f - Program.dStartAngle) * Math.PI / 180.0));
+                                pRes.X = (float)(dDistance * Math.Cos(-Program.dStartAngle * Math.PI / 180.0)) + iCenterX;
+                                pRes.Y = iCenterY - (float)(dDistance * Math.Sin(-Program.dStartAngle * Math.PI / 180.0));
                                 break;
                             case 180:
-                                empty.X = (float)((0.0 - num) * Math.Cos((double)(0f - Program.dStartAngle) * Math.PI / 180.0)) + iCenterX;
-                                empty.Y = iCenterY + (float)(num * Math.Sin((double)(0f - Program.dStartAngle) * Math.PI / 180.0));
+                                pRes.X = (float)(-dDistance * Math.Cos(-Program.dStartAngle * Math.PI / 180.0)) + iCenterX;
+                                pRes.Y = iCenterY + (float)(dDistance * Math.Sin(-Program.dStartAngle * Math.PI / 180.0));
                                 break;
                             case -90:
-                                empty.X = iCenterX - (float)(num * Math.Sin((double)(0f - Program.dStartAngle) * Math.PI / 180.0));
-                                empty.Y = iCenterY - (float)(num * Math.Cos((double)(0f - Program.dStartAngle) * Math.PI / 180.0));
+                                pRes.X = iCenterX - (float)(dDistance * Math.Sin(-Program.dStartAngle * Math.PI / 180.0));
+                                pRes.Y = iCenterY - (float)(dDistance * Math.Cos(-Program.dStartAngle * Math.PI / 180.0));
                                 break;
                             case 90:
-                                empty.X = iCenterX + (float)(num * Math.Sin((double)(0f - Program.dStartAngle) * Math.PI / 180.0));
-                                empty.Y = iCenterY + (float)(num * Math.Cos((double)(0f - Program.dStartAngle) * Math.PI / 180.0));
+                                pRes.X = iCenterX + (float)(dDistance * Math.Sin(-Program.dStartAngle * Math.PI / 180.0));
+                                pRes.Y = iCenterY + (float)(dDistance * Math.Cos(-Program.dStartAngle * Math.PI / 180.0));
                                 break;
                         }
                     }
                 }
-                else if (angel > (double)Program.dEndAngle && angel < 275.0)
+                else if (angel > Program.dEndAngle && angel < 275.0)
                 {
                     if (iToolType == 1)
                     {
-                        empty = PointF.Empty;
+                        pRes = PointF.Empty;
                     }
                     else if (iToolType == 0 || iToolType == 2 || iToolType == 3)
                     {
                         switch (iRotateAngle)
                         {
                             case 0:
-                                empty.X = (float)(num * Math.Cos((double)Program.dEndAngle * Math.PI / 180.0)) + iCenterX;
-                                empty.Y = iCenterY - (float)(num * Math.Sin((double)Program.dEndAngle * Math.PI / 180.0));
+                                pRes.X = (float)(dDistance * Math.Cos(Program.dEndAngle * Math.PI / 180.0)) + iCenterX;
+                                pRes.Y = iCenterY - (float)(dDistance * Math.Sin(Program.dEndAngle * Math.PI / 180.0));
                                 break;
                             case 180:
-                                empty.X = (float)((0.0 - num) * Math.Cos((double)Program.dEndAngle * Math.PI / 180.0)) + iCenterX;
-                                empty.Y = iCenterY + (float)(num * Math.Sin((double)Program.dEndAngle * Math.PI / 180.0));
+                                pRes.X = (float)(-dDistance * Math.Cos(Program.dEndAngle * Math.PI / 180.0)) + iCenterX;
+                                pRes.Y = iCenterY + (float)(dDistance * Math.Sin(Program.dEndAngle * Math.PI / 180.0));
                                 break;
                             case -90:
-                                empty.X = iCenterX - (float)(num * Math.Sin((double)Program.dEndAngle * Math.PI / 180.0));
-                                empty.Y = iCenterY - (float)(num * Math.Cos((double)Program.dEndAngle * Math.PI / 180.0));
+                                pRes.X = iCenterX - (float)(dDistance * Math.Sin(Program.dEndAngle * Math.PI / 180.0));
+                                pRes.Y = iCenterY - (float)(dDistance * Math.Cos(Program.dEndAngle * Math.PI / 180.0));
                                 break;
                             case 90:
-                                empty.X = iCenterX + (float)(num * Math.Sin((double)Program.dEndAngle * Math.PI / 180.0));
-                                empty.Y = iCenterY + (float)(num * Math.Cos((double)Program.dEndAngle * Math.PI / 180.0));
+                                pRes.X = iCenterX + (float)(dDistance * Math.Sin(Program.dEndAngle * Math.PI / 180.0));
+                                pRes.Y = iCenterY + (float)(dDistance * Math.Cos(Program.dEndAngle * Math.PI / 180.0));
                                 break;
                         }
                     }
@@ -439,24 +436,24 @@ namespace RALTAVEL
                     switch (iRotateAngle)
                     {
                         case 0:
-                            empty.X = (float)(num * Math.Cos(angel * Math.PI / 180.0)) + iCenterX;
-                            empty.Y = iCenterY - (float)(num * Math.Sin(angel * Math.PI / 180.0));
+                            pRes.X = (float)(dDistance * Math.Cos(angel * Math.PI / 180.0)) + iCenterX;
+                            pRes.Y = iCenterY - (float)(dDistance * Math.Sin(angel * Math.PI / 180.0));
                             break;
                         case 180:
-                            empty.X = (float)((0.0 - num) * Math.Cos(angel * Math.PI / 180.0)) + iCenterX;
-                            empty.Y = iCenterY + (float)(num * Math.Sin(angel * Math.PI / 180.0));
+                            pRes.X = (float)(-dDistance * Math.Cos(angel * Math.PI / 180.0)) + iCenterX;
+                            pRes.Y = iCenterY + (float)(dDistance * Math.Sin(angel * Math.PI / 180.0));
                             break;
                         case -90:
-                            empty.X = iCenterX - (float)(num * Math.Sin(angel * Math.PI / 180.0));
-                            empty.Y = iCenterY - (float)(num * Math.Cos(angel * Math.PI / 180.0));
+                            pRes.X = iCenterX - (float)(dDistance * Math.Sin(angel * Math.PI / 180.0));
+                            pRes.Y = iCenterY - (float)(dDistance * Math.Cos(angel * Math.PI / 180.0));
                             break;
                         case 90:
-                            empty.X = iCenterX + (float)(num * Math.Sin(angel * Math.PI / 180.0));
-                            empty.Y = iCenterY + (float)(num * Math.Cos(angel * Math.PI / 180.0));
+                            pRes.X = iCenterX + (float)(dDistance * Math.Sin(angel * Math.PI / 180.0));
+                            pRes.Y = iCenterY + (float)(dDistance * Math.Cos(angel * Math.PI / 180.0));
                             break;
                     }
                 }
-                return empty;
+                return pRes;
             }
             catch (Exception)
             {
@@ -475,36 +472,36 @@ namespace RALTAVEL
                 dAngel = getAngel(x, y);
                 PointF point = getPoint(dAngel, x, y);
                 dAngel = getAngel(point.X, point.Y);
-                int num = getAngleID(dAngel);
+                int iAngleID = getAngleID(dAngel);
                 // Ids past the last field index but not beyond (360 - dStartAngle) /
                 // dAngleResolution clamp to the last index, and larger ids wrap to 0. With
                 // dStartAngle 45 and dAngleResolution 0.5 the bound is 630. If iPointCount were
                 // 541, id 600 becomes 540 and id 700 becomes 0.
-                if (num >= Program.iPointCount && num <= (360.0 - (double)Program.dStartAngle) / (double)Program.dAngleResolution)
+                if (iAngleID >= Program.iPointCount && iAngleID <= (360.0 - Program.dStartAngle) / Program.dAngleResolution)
                 {
-                    num = Program.iPointCount - 1;
+                    iAngleID = Program.iPointCount - 1;
                 }
-                else if (num > (360.0 - (double)Program.dStartAngle) / (double)Program.dAngleResolution)
+                else if (iAngleID > (360.0 - Program.dStartAngle) / Program.dAngleResolution)
                 {
-                    num = 0;
+                    iAngleID = 0;
                 }
                 // The first click only anchors the segment; the second click finishes it.
                 if (pStart.IsEmpty)
                 {
                     bPointsEdited = true;
                     pStart = point;
-                    iNoStart = num;
-                    pPoints[num] = pStart;
+                    iNoStart = iAngleID;
+                    pPoints[iAngleID] = pStart;
                 }
                 else
                 {
                     pEnd = point;
-                    iNoEnd = num;
-                    pPoints[num] = pEnd;
+                    iNoEnd = iAngleID;
+                    pPoints[iAngleID] = pEnd;
                     // Only when the two ids are less than half a circle apart are the points
                     // strictly between them emptied. A wider span leaves them unchanged. Both end
                     // points stay set.
-                    if ((double)Math.Abs(iNoEnd - iNoStart) < 180.0 / (double)Program.dAngleResolution)
+                    if (Math.Abs(iNoEnd - iNoStart) < 180.0 / Program.dAngleResolution)
                     {
                         if (iNoStart < iNoEnd)
                         {
@@ -558,20 +555,20 @@ namespace RALTAVEL
             try
             {
                 dAngel = getAngel(p.X, p.Y);
-                int num = getAngleID(dAngel);
+                int iAngleID = getAngleID(dAngel);
                 // Same index clamp as in InsertLine.
-                if (num >= Program.iPointCount && num <= (360.0 - (double)Program.dStartAngle) / (double)Program.dAngleResolution)
+                if (iAngleID >= Program.iPointCount && iAngleID <= (360.0 - Program.dStartAngle) / Program.dAngleResolution)
                 {
-                    num = Program.iPointCount - 1;
+                    iAngleID = Program.iPointCount - 1;
                 }
-                else if (num > (360.0 - (double)Program.dStartAngle) / (double)Program.dAngleResolution)
+                else if (iAngleID > (360.0 - Program.dStartAngle) / Program.dAngleResolution)
                 {
-                    num = 0;
+                    iAngleID = 0;
                 }
-                iNoStart = num;
+                iNoStart = iAngleID;
                 // Index i sits at i * dAngleResolution - dStartAngle degrees, so id 0 lies at
                 // -dStartAngle. With 0.5 and 45, id 100 is at 5 degrees.
-                dAngel = (double)(num * Program.dAngleResolution - Program.dStartAngle);
+                dAngel = iAngleID * Program.dAngleResolution - Program.dStartAngle;
                 switch (iRotateAngle)
                 {
                     case 0:
@@ -609,59 +606,59 @@ namespace RALTAVEL
             try
             {
                 dAngel = getAngel(p.X, p.Y);
-                int num = getAngleID(dAngel);
+                int iAngleID = getAngleID(dAngel);
                 // The bound on this side is (270 + dStartAngle) / dAngleResolution, not the 360 -
                 // dStartAngle used for the start.
-                if (num >= Program.iPointCount && num <= (270.0 + (double)Program.dStartAngle) / (double)Program.dAngleResolution)
+                if (iAngleID >= Program.iPointCount && iAngleID <= (270.0 + Program.dStartAngle) / Program.dAngleResolution)
                 {
-                    num = Program.iPointCount - 1;
-                    dAngel = 180.0 + (double)Program.dStartAngle;
+                    iAngleID = Program.iPointCount - 1;
+                    dAngel = 180.0 + Program.dStartAngle;
                 }
-                else if (num > (270.0 + (double)Program.dStartAngle) / (double)Program.dAngleResolution)
+                else if (iAngleID > (270.0 + Program.dStartAngle) / Program.dAngleResolution)
                 {
-                    num = 0;
+                    iAngleID = 0;
                 }
-                double num2 = Math.Sqrt(Math.Pow(p.X - iCenterX, 2.0) + Math.Pow(p.Y - iCenterY, 2.0));
+                double dDistance = Math.Sqrt(Math.Pow(p.X - iCenterX, 2.0) + Math.Pow(p.Y - iCenterY, 2.0));
                 if (ps.WorkMode == 1)
                 {
-                    if (num2 * dScale / 100.0 > (double)Program.dLaserZone1Distance)
+                    if (dDistance * dScale / 100.0 > Program.dLaserZone1Distance)
                     {
-                        num2 = (double)Program.dLaserZone1Distance * 100.0 / dScale;
+                        dDistance = Program.dLaserZone1Distance * 100.0 / dScale;
                         // iRadiusTmp is updated only when the radius was clamped; otherwise it
                         // keeps its earlier value.
-                        iRadiusTmp = (int)((double)Program.dLaserZone1Distance * 100.0 / dScale);
+                        iRadiusTmp = (int)(Program.dLaserZone1Distance * 100.0 / dScale);
                     }
                 }
                 else if (ps.WorkMode == 2)
                 {
                     if (iFieldSelected == 0)
                     {
-                        if (num2 * dScale / 100.0 > (double)Program.dLaserZone1Distance)
+                        if (dDistance * dScale / 100.0 > Program.dLaserZone1Distance)
                         {
-                            num2 = (double)Program.dLaserZone1Distance * 100.0 / dScale;
-                            iRadiusTmp = (int)((double)Program.dLaserZone1Distance * 100.0 / dScale);
+                            dDistance = Program.dLaserZone1Distance * 100.0 / dScale;
+                            iRadiusTmp = (int)(Program.dLaserZone1Distance * 100.0 / dScale);
                         }
                     }
                     else if (iFieldSelected == 1)
                     {
-                        if (num2 * dScale / 100.0 > (double)Program.dLaserZone2Distance)
+                        if (dDistance * dScale / 100.0 > Program.dLaserZone2Distance)
                         {
-                            num2 = (double)Program.dLaserZone2Distance * 100.0 / dScale;
-                            iRadiusTmp = (int)((double)Program.dLaserZone2Distance * 100.0 / dScale);
+                            dDistance = Program.dLaserZone2Distance * 100.0 / dScale;
+                            iRadiusTmp = (int)(Program.dLaserZone2Distance * 100.0 / dScale);
                         }
                     }
-                    else if (iFieldSelected == 2 && num2 * dScale / 100.0 > (double)Program.dLaserZone3Distance)
+                    else if (iFieldSelected == 2 && dDistance * dScale / 100.0 > Program.dLaserZone3Distance)
                     {
-                        num2 = (double)Program.dLaserZone3Distance * 100.0 / dScale;
-                        iRadiusTmp = (int)((double)Program.dLaserZone3Distance * 100.0 / dScale);
+                        dDistance = Program.dLaserZone3Distance * 100.0 / dScale;
+                        iRadiusTmp = (int)(Program.dLaserZone3Distance * 100.0 / dScale);
                     }
                 }
-                else if (num2 * dScale / 100.0 > (double)Program.dLaserZone1Distance)
+                else if (dDistance * dScale / 100.0 > Program.dLaserZone1Distance)
                 {
-                    num2 = (double)Program.dLaserZone1Distance * 100.0 / dScale;
-                    iRadiusTmp = (int)((double)Program.dLaserZone1Distance * 100.0 / dScale);
+                    dDistance = Program.dLaserZone1Distance * 100.0 / dScale;
+                    iRadiusTmp = (int)(Program.dLaserZone1Distance * 100.0 / dScale);
                 }
-                dAngel = (double)(num * Program.dAngleResolution - Program.dStartAngle);
+                dAngel = iAngleID * Program.dAngleResolution - Program.dStartAngle;
                 switch (iRotateAngle)
                 {
                     case 0:
@@ -681,8 +678,8 @@ namespace RALTAVEL
                         pPieEnd.Y = iCenterY + (float)(1000.0 * Math.Cos(dAngel * Math.PI / 180.0));
                         break;
                 }
-                iNoEnd = num;
-                return num2;
+                iNoEnd = iAngleID;
+                return dDistance;
             }
             catch (Exception)
             {
@@ -697,39 +694,39 @@ namespace RALTAVEL
             {
                 // Nothing is written unless both rays are set and at least one index apart. A
                 // press and release on the same index inserts nothing.
-                if (pPieStart.IsEmpty || pPieEnd.IsEmpty || (double)Math.Abs(iNoEnd - iNoStart) < 1.0)
+                if (pPieStart.IsEmpty || pPieEnd.IsEmpty || Math.Abs(iNoEnd - iNoStart) < 1.0)
                 {
                     return;
                 }
-                PointF pointF = default(PointF);
-                double num = 0.0;
+                PointF point = default(PointF);
+                double angle = 0.0;
                 // When start is below end, the arc from start to end is filled inclusively at
                 // radius r.
                 if (iNoStart < iNoEnd)
                 {
                     for (int i = iNoStart; i <= iNoEnd; i++)
                     {
-                        num = (double)(i * Program.dAngleResolution - Program.dStartAngle);
+                        angle = i * Program.dAngleResolution - Program.dStartAngle;
                         switch (iRotateAngle)
                         {
                             case 0:
-                                pointF.X = (float)(r * Math.Cos(num * Math.PI / 180.0)) + iCenterX;
-                                pointF.Y = iCenterY - (float)(r * Math.Sin(num * Math.PI / 180.0));
+                                point.X = (float)(r * Math.Cos(angle * Math.PI / 180.0)) + iCenterX;
+                                point.Y = iCenterY - (float)(r * Math.Sin(angle * Math.PI / 180.0));
                                 break;
                             case 180:
-                                pointF.X = (float)(r * (0.0 - Math.Cos(num * Math.PI / 180.0))) + iCenterX;
-                                pointF.Y = iCenterY + (float)(r * Math.Sin(num * Math.PI / 180.0));
+                                point.X = (float)(r * (-Math.Cos(angle * Math.PI / 180.0))) + iCenterX;
+                                point.Y = iCenterY + (float)(r * Math.Sin(angle * Math.PI / 180.0));
                                 break;
                             case -90:
-                                pointF.X = iCenterX - (float)(r * Math.Sin(num * Math.PI / 180.0));
-                                pointF.Y = iCenterY - (float)(r * Math.Cos(num * Math.PI / 180.0));
+                                point.X = iCenterX - (float)(r * Math.Sin(angle * Math.PI / 180.0));
+                                point.Y = iCenterY - (float)(r * Math.Cos(angle * Math.PI / 180.0));
                                 break;
                             case 90:
-                                pointF.X = iCenterX + (float)(r * Math.Sin(num * Math.PI / 180.0));
-                                pointF.Y = iCenterY + (float)(r * Math.Cos(num * Math.PI / 180.0));
+                                point.X = iCenterX + (float)(r * Math.Sin(angle * Math.PI / 180.0));
+                                point.Y = iCenterY + (float)(r * Math.Cos(angle * Math.PI / 180.0));
                                 break;
                         }
-                        pPoints[i] = pointF;
+                        pPoints[i] = point;
                     }
                 }
                 else
@@ -739,51 +736,51 @@ namespace RALTAVEL
                     // points, start 500 and end 20 set ids 0–20 and 500–540.
                     for (int j = 0; j <= iNoEnd; j++)
                     {
-                        num = (double)(j * Program.dAngleResolution - Program.dStartAngle);
+                        angle = j * Program.dAngleResolution - Program.dStartAngle;
                         switch (iRotateAngle)
                         {
                             case 0:
-                                pointF.X = (float)(r * Math.Cos(num * Math.PI / 180.0)) + iCenterX;
-                                pointF.Y = iCenterY - (float)(r * Math.Sin(num * Math.PI / 180.0));
+                                point.X = (float)(r * Math.Cos(angle * Math.PI / 180.0)) + iCenterX;
+                                point.Y = iCenterY - (float)(r * Math.Sin(angle * Math.PI / 180.0));
                                 break;
                             case 180:
-                                pointF.X = (float)(r * (0.0 - Math.Cos(num * Math.PI / 180.0))) + iCenterX;
-                                pointF.Y = iCenterY + (float)(r * Math.Sin(num * Math.PI / 180.0));
+                                point.X = (float)(r * (-Math.Cos(angle * Math.PI / 180.0))) + iCenterX;
+                                point.Y = iCenterY + (float)(r * Math.Sin(angle * Math.PI / 180.0));
                                 break;
                             case -90:
-                                pointF.X = iCenterX - (float)(r * Math.Sin(num * Math.PI / 180.0));
-                                pointF.Y = iCenterY - (float)(r * Math.Cos(num * Math.PI / 180.0));
+                                point.X = iCenterX - (float)(r * Math.Sin(angle * Math.PI / 180.0));
+                                point.Y = iCenterY - (float)(r * Math.Cos(angle * Math.PI / 180.0));
                                 break;
                             case 90:
-                                pointF.X = iCenterX + (float)(r * Math.Sin(num * Math.PI / 180.0));
-                                pointF.Y = iCenterY + (float)(r * Math.Cos(num * Math.PI / 180.0));
+                                point.X = iCenterX + (float)(r * Math.Sin(angle * Math.PI / 180.0));
+                                point.Y = iCenterY + (float)(r * Math.Cos(angle * Math.PI / 180.0));
                                 break;
                         }
-                        pPoints[j] = pointF;
+                        pPoints[j] = point;
                     }
                     for (int k = iNoStart; k < Program.iPointCount; k++)
                     {
-                        num = (double)(k * Program.dAngleResolution - Program.dStartAngle);
+                        angle = k * Program.dAngleResolution - Program.dStartAngle;
                         switch (iRotateAngle)
                         {
                             case 0:
-                                pointF.X = (float)(r * Math.Cos(num * Math.PI / 180.0)) + iCenterX;
-                                pointF.Y = iCenterY - (float)(r * Math.Sin(num * Math.PI / 180.0));
+                                point.X = (float)(r * Math.Cos(angle * Math.PI / 180.0)) + iCenterX;
+                                point.Y = iCenterY - (float)(r * Math.Sin(angle * Math.PI / 180.0));
                                 break;
                             case 180:
-                                pointF.X = (float)(r * (0.0 - Math.Cos(num * Math.PI / 180.0))) + iCenterX;
-                                pointF.Y = iCenterY + (float)(r * Math.Sin(num * Math.PI / 180.0));
+                                point.X = (float)(r * (-Math.Cos(angle * Math.PI / 180.0))) + iCenterX;
+                                point.Y = iCenterY + (float)(r * Math.Sin(angle * Math.PI / 180.0));
                                 break;
                             case -90:
-                                pointF.X = iCenterX - (float)(r * Math.Sin(num * Math.PI / 180.0));
-                                pointF.Y = iCenterY - (float)(r * Math.Cos(num * Math.PI / 180.0));
+                                point.X = iCenterX - (float)(r * Math.Sin(angle * Math.PI / 180.0));
+                                point.Y = iCenterY - (float)(r * Math.Cos(angle * Math.PI / 180.0));
                                 break;
                             case 90:
-                                pointF.X = iCenterX + (float)(r * Math.Sin(num * Math.PI / 180.0));
-                                pointF.Y = iCenterY + (float)(r * Math.Cos(num * Math.PI / 180.0));
+                                point.X = iCenterX + (float)(r * Math.Sin(angle * Math.PI / 180.0));
+                                point.Y = iCenterY + (float)(r * Math.Cos(angle * Math.PI / 180.0));
                                 break;
                         }
-                        pPoints[k] = pointF;
+                        pPoints[k] = point;
                     }
                 }
                 // Same commit rule as InsertLine: nothing is recorded when no field set is chosen.
@@ -923,21 +920,21 @@ namespace RALTAVEL
                 {
                     return PointF.Empty;
                 }
-                PointF empty = PointF.Empty;
-                double num = (p2.Y - p1.Y) * (p4.X - p3.X) - (p4.Y - p3.Y) * (p2.X - p1.X);
-                double num2 = (p3.Y - p1.Y) * (p2.X - p1.X) * (p4.X - p3.X) + (p2.Y - p1.Y) * (p4.X - p3.X) * p1.X - (p4.Y - p3.Y) * (p2.X - p1.X) * p3.X;
-                empty.X = (float)(num2 / num);
-                num = (p2.X - p1.X) * (p4.Y - p3.Y) - (p4.X - p3.X) * (p2.Y - p1.Y);
-                num2 = (p3.X - p1.X) * (p2.Y - p1.Y) * (p4.Y - p3.Y) + p1.Y * (p2.X - p1.X) * (p4.Y - p3.Y) - p3.Y * (p4.X - p3.X) * (p2.Y - p1.Y);
-                empty.Y = (float)(num2 / num);
+                PointF pf = PointF.Empty;
+                double res11 = (p2.Y - p1.Y) * (p4.X - p3.X) - (p4.Y - p3.Y) * (p2.X - p1.X);
+                double res12 = (p3.Y - p1.Y) * (p2.X - p1.X) * (p4.X - p3.X) + (p2.Y - p1.Y) * (p4.X - p3.X) * p1.X - (p4.Y - p3.Y) * (p2.X - p1.X) * p3.X;
+                pf.X = (float)(res12 / res11);
+                res11 = (p2.X - p1.X) * (p4.Y - p3.Y) - (p4.X - p3.X) * (p2.Y - p1.Y);
+                res12 = (p3.X - p1.X) * (p2.Y - p1.Y) * (p4.Y - p3.Y) + p1.Y * (p2.X - p1.X) * (p4.Y - p3.Y) - p3.Y * (p4.X - p3.X) * (p2.Y - p1.Y);
+                pf.Y = (float)(res12 / res11);
                 // Parallel or nearly parallel lines make the denominator zero or tiny and push the
                 // result to infinity or far off screen. Anything beyond ±200000 is returned as
                 // PointF.Empty, the marker used for "no point" throughout this file.
-                if (empty.X > 200000f || empty.X < -200000f || empty.Y > 200000f || empty.Y < -200000f)
+                if (pf.X > 200000f || pf.X < -200000f || pf.Y > 200000f || pf.Y < -200000f)
                 {
-                    empty = PointF.Empty;
+                    pf = PointF.Empty;
                 }
-                return empty;
+                return pf;
             }
             catch (Exception)
             {
