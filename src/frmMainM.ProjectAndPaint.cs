@@ -271,7 +271,6 @@ namespace RALTAVEL
         {
             try
             {
-                bool flag = false;
                 switch (ps.ModelNumber)
                 {
                     case "RALTAVEL-1227DE":
@@ -312,7 +311,7 @@ namespace RALTAVEL
                 lbDeviceDescription.Text = strCurDevDescription;
 
                 dScale = (double)(ps.iGridWidthReal) * 100 / ps.iGridWidth;  //控制设备的分辨率为10cm
-                return flag;
+                return false;
             }
             catch (Exception)
             {
