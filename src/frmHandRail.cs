@@ -181,7 +181,7 @@ namespace RALTAVEL
                         }
                         else if (MainFrmPE.iFieldSelected == 1)
                         {
-                            if (MainFrmPE.ps.WorkMode == 2)
+                            if (MainFrmPE.ps.WorkMode == WORKMODE._ALONG_LINE)
                             {
                                 if (dPolarDistance > Program.dLaserZone2Distance)
                                 {
@@ -273,7 +273,7 @@ namespace RALTAVEL
                         }
                         else if (MainFrmPE.iFieldSelected == 1)
                         {
-                            if (MainFrmPE.ps.WorkMode == 2)
+                            if (MainFrmPE.ps.WorkMode == WORKMODE._ALONG_LINE)
                             {
                                 if (dPolarDistance > Program.dLaserZone2Distance)
                                 {
@@ -429,7 +429,7 @@ namespace RALTAVEL
                         }
                         else if (MainFrmPE.iFieldSelected == 1)
                         {
-                            if (MainFrmPE.ps.WorkMode == 2)
+                            if (MainFrmPE.ps.WorkMode == WORKMODE._ALONG_LINE)
                             {
                                 if (dPolarDistance > Program.dLaserZone2Distance)
                                 {
@@ -509,7 +509,7 @@ namespace RALTAVEL
                         }
                         else if (MainFrmPE.iFieldSelected == 1)
                         {
-                            if (MainFrmPE.ps.WorkMode == 2)
+                            if (MainFrmPE.ps.WorkMode == WORKMODE._ALONG_LINE)
                             {
                                 if (dPolarDistance > Program.dLaserZone2Distance)
                                 {

@@ -1092,7 +1092,7 @@ namespace RALTAVEL
                 pAlarmField[i] = PhysicsToScreen(fsCurrent.pfProtectZone2[i]);
                 // Zone 3 is converted only in work mode 2. In other modes pProtectZone3 keeps the
                 // points of whichever set last filled it.
-                if (ps.WorkMode == 2)
+                if (ps.WorkMode == WORKMODE._ALONG_LINE)
                     pProtectZone3[i] = PhysicsToScreen(fsCurrent.pfProtectZone3[i]);
             }
             InitTools();

@@ -213,7 +213,7 @@ namespace RALTAVEL
                             // In work mode 1 a group gets only the protect zone and alarm zone 1.
                             // The chain therefore moves to the next enabled group here instead of
                             // writing alarm zone 2.
-                            if (ps.WorkMode == 1)
+                            if (ps.WorkMode == WORKMODE._HEAD_TAIL)
                             {
                                 iSize1 += 1;
                                 if(iSize1 < 16)
@@ -451,7 +451,7 @@ namespace RALTAVEL
                             }
                             // In work mode 1 only zones 1 and 2 are read per group, so reading
                             // moves to the next enabled group here.
-                            if (psUpdate.WorkMode == 1)
+                            if (psUpdate.WorkMode == WORKMODE._HEAD_TAIL)
                             {
                                 iIndex = iIndex + 1;
                                 if (iIndex < 16)
@@ -685,7 +685,7 @@ namespace RALTAVEL
                                 tmpfs.pfAllProtectZone2[i].Y = (float)(tmpfs.AllPolarRadiuss2[i] * Math.Sin((i * Program.dAngleResolution - Program.dStartAngle) * Math.PI / 180));
                                 tmpfs.pfProtectZone2[i] = tmpfs.pfAllProtectZone2[i];
                             }
-                            if (psD.WorkMode == 1)
+                            if (psD.WorkMode == WORKMODE._HEAD_TAIL)
                             {
                                 iIndex = iIndex + 1;
                                 if (iIndex < 16)

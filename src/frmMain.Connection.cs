@@ -642,7 +642,7 @@ namespace RALTAVEL
                         // In work mode 1, column 5 shows the measured distance in place of zone 3
                         // and column 6 is left untouched. In other modes zone 3 goes to column 5
                         // and the measured distance to column 6.
-                        if (ps.WorkMode == 1)
+                        if (ps.WorkMode == WORKMODE._HEAD_TAIL)
                         {
                             dis = Math.Sqrt(Math.Pow(ptsReal[i].X, 2) + Math.Pow(ptsReal[i].Y, 2));
                             lvi.SubItems[5].Text = dis.ToString("F1");

@@ -680,7 +680,7 @@ namespace RALTAVEL
                     {
                         // In work mode 1, zone 2 is clamped to the zone 1 limit instead of its
                         // own.
-                        if (ps.WorkMode == 1)
+                        if (ps.WorkMode == WORKMODE._HEAD_TAIL)
                         {
                             if (iDistance > Program.dLaserZone1Distance)
                             {

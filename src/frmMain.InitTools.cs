@@ -998,7 +998,7 @@ namespace RALTAVEL
                 }
                 // Which field buttons and status label apply depends on the work mode. Only work
                 // mode 2 has a third field.
-                if (this.ps.WorkMode == 1)
+                if (this.ps.WorkMode == WORKMODE._HEAD_TAIL)
                 {
                     // In work mode 1, field 0 and field 1 are both labelled as protective fields
                     // and drawn in dark red. Field 1 still uses tsbAlarmField1 as its button.
@@ -1019,7 +1019,7 @@ namespace RALTAVEL
                         this.tsslColor.BackColor = Color.DarkRed;
                     }
                 }
-                else if (this.ps.WorkMode == 2)
+                else if (this.ps.WorkMode == WORKMODE._ALONG_LINE)
                 {
                     // In work mode 2, field 0 is the protective field (dark red), field 1 is the
                     // first warning field (dark orange), and every other value maps to the second

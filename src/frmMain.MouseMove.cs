@@ -140,7 +140,7 @@ namespace RALTAVEL
                         else if (iFieldSelected == 1) //Alarm Field
                         {
                             //工作模式等于2时才可以编辑
-                            if (ps.WorkMode == 2)
+                            if (ps.WorkMode == WORKMODE._ALONG_LINE)
                             {
                                 if (d <= Program.dLaserZone2Distance && iId > iRight && iId < iLeft)
                                 {

@@ -695,7 +695,7 @@ namespace RALTAVEL
 				{
 					g.DrawPolygon(Pens.DarkGray, ptA);
 					g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-					if (ps.WorkMode == 1)
+					if (ps.WorkMode == WORKMODE._HEAD_TAIL)
 					{
 						c = Color.FromArgb(128, Color.DarkRed);
 						SolidBrush a = new SolidBrush(c);
@@ -712,7 +712,7 @@ namespace RALTAVEL
 				{
 					g.DrawPolygon(Pens.DarkGray, ptMulA);
 					g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-					if (ps.WorkMode == 1)
+					if (ps.WorkMode == WORKMODE._HEAD_TAIL)
 					{
 						c = Color.FromArgb(128, Color.DarkRed);
 						SolidBrush a = new SolidBrush(c);
@@ -755,7 +755,7 @@ namespace RALTAVEL
 			alSelected.Clear();
 			// WorkMode 1 toggles between zones 0 and 1 only. Other modes cycle through 0, 1, 2 and
 			// back to 0.
-			if (ps.WorkMode == 1)
+			if (ps.WorkMode == WORKMODE._HEAD_TAIL)
 			{
 				if (iFieldSelected == 0)
 				{

@@ -135,14 +135,14 @@ namespace RALTAVEL
                 // The zone 2 and zone 3 rings are drawn only in WorkMode 2, while the zone 1 ring
                 // is always drawn. Each rectangle is its ring's bounding square, with side
                 // distance * 200 / dScale.
-                if (ps.WorkMode == 2)
+                if (ps.WorkMode == WORKMODE._ALONG_LINE)
                     g.DrawEllipse(System.Drawing.Pens.DarkOrange,
                     rectangleF);
                 rectangleF = new RectangleF((float)(iCenterX - Program.dLaserZone3Distance * 100 / dScale),
                     (float)(iCenterY - Program.dLaserZone3Distance * 100 / dScale),
                     (float)(Program.dLaserZone3Distance * 200 / dScale),
                     (float)(Program.dLaserZone3Distance * 200 / dScale));
-                if (ps.WorkMode == 2)
+                if (ps.WorkMode == WORKMODE._ALONG_LINE)
                     g.DrawEllipse(Pens.Yellow, rectangleF);
                 rectangleF = new RectangleF((float)(iCenterX - Program.dLaserZone1Distance * 100 / dScale),
                     (float)(iCenterY - Program.dLaserZone1Distance * 100 / dScale),

@@ -288,7 +288,7 @@ namespace RALTAVEL
                 g.FillPie(deadBrush, deadRect.X, deadRect.Y, deadRect.Width, deadRect.Height, 0f, 360f);
 
                 RectangleF zoneRect;
-                if (psD.WorkMode == 2)
+                if (psD.WorkMode == WORKMODE._ALONG_LINE)
                 {
                     zoneRect = new RectangleF(
                         (float)(iCenterXD - Program.dLaserZone2Distance * 100d / dScaleD),
@@ -470,14 +470,14 @@ namespace RALTAVEL
                 }
 
                 g.SmoothingMode = SmoothingMode.AntiAlias;
-                if (iCount3 > 1 && psD.WorkMode == 2)
+                if (iCount3 > 1 && psD.WorkMode == WORKMODE._ALONG_LINE)
                 {
                     g.DrawPolygon(Pens.DarkGray, ptsZone3);
                     fillColor = Color.FromArgb(128, Color.Yellow);
                     fillBrush = new SolidBrush(fillColor);
                     g.FillPolygon(fillBrush, ptsZone3);
                 }
-                if (iCount3Rest > 1 && psD.WorkMode == 2)
+                if (iCount3Rest > 1 && psD.WorkMode == WORKMODE._ALONG_LINE)
                 {
                     g.DrawPolygon(Pens.DarkGray, ptsZone3Rest);
                     fillColor = Color.FromArgb(128, Color.Yellow);
@@ -487,7 +487,7 @@ namespace RALTAVEL
                 if (iCount2 > 1)
                 {
                     g.DrawPolygon(Pens.DarkGray, ptsZone2);
-                    if (psD.WorkMode == 2)
+                    if (psD.WorkMode == WORKMODE._ALONG_LINE)
                     {
                         fillColor = Color.FromArgb(128, Color.DarkOrange);
                         fillBrush = new SolidBrush(fillColor);
@@ -502,7 +502,7 @@ namespace RALTAVEL
                 if (iCount2Rest > 1)
                 {
                     g.DrawPolygon(Pens.DarkGray, ptsZone2Rest);
-                    if (psD.WorkMode == 2)
+                    if (psD.WorkMode == WORKMODE._ALONG_LINE)
                     {
                         fillColor = Color.FromArgb(128, Color.DarkOrange);
                         fillBrush = new SolidBrush(fillColor);

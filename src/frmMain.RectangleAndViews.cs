@@ -164,7 +164,7 @@ namespace RALTAVEL
                 float bottom = 0;
                 // In work mode 1 the third zone is ignored and pProtect3 is never read. Other
                 // modes index all three arrays, so each one must hold iPointCount points.
-                if (ps.WorkMode == 1)
+                if (ps.WorkMode == WORKMODE._HEAD_TAIL)
                 {
                     for (int i = 0; i < Program.iPointCount; ++i)
                     {

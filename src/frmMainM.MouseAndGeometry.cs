@@ -321,7 +321,7 @@ namespace RALTAVEL
                 double dDistance = Math.Sqrt(Math.Pow(x - iCenterX, 2.0) + Math.Pow(y - iCenterY, 2.0));
                 // WorkMode 2 limits each field by its own zone distance. Mode 1 and any other mode
                 // limit every field by zone 1.
-                if (ps.WorkMode == 1)
+                if (ps.WorkMode == WORKMODE._HEAD_TAIL)
                 {
                     // Example: dScale 50 and a limit of 10 allow 20 px, so a click 30 px out (15
                     // physical) is pulled in to 20 px.
@@ -330,7 +330,7 @@ namespace RALTAVEL
                         dDistance = Program.dLaserZone1Distance * 100.0 / dScale;
                     }
                 }
-                else if (ps.WorkMode == 2)
+                else if (ps.WorkMode == WORKMODE._ALONG_LINE)
                 {
                     if (iFieldSelected == 0)
                     {
@@ -619,7 +619,7 @@ namespace RALTAVEL
                     iAngleID = 0;
                 }
                 double dDistance = Math.Sqrt(Math.Pow(p.X - iCenterX, 2.0) + Math.Pow(p.Y - iCenterY, 2.0));
-                if (ps.WorkMode == 1)
+                if (ps.WorkMode == WORKMODE._HEAD_TAIL)
                 {
                     if (dDistance * dScale / 100.0 > Program.dLaserZone1Distance)
                     {
@@ -629,7 +629,7 @@ namespace RALTAVEL
                         iRadiusTmp = (int)(Program.dLaserZone1Distance * 100.0 / dScale);
                     }
                 }
-                else if (ps.WorkMode == 2)
+                else if (ps.WorkMode == WORKMODE._ALONG_LINE)
                 {
                     if (iFieldSelected == 0)
                     {
