@@ -89,9 +89,12 @@ namespace RALTAVEL.Tests
             ((ToolStripButton)Get(f, field)).PerformClick();
             ((ToolStripButton)Get(f, "tsbPie")).PerformClick();
             int cx = f.picMain.Width / 2, cy = f.picMain.Height - 200;
-            typeof(Control).GetMethod("OnMouseDown", Any).Invoke(f.picMain, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cx + fromX, cy - fromDy, 0) });
-            typeof(Control).GetMethod("OnMouseUp", Any).Invoke(f.picMain, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cx + toX, cy - toDy, 0) });
+            Mouse(f, "Down", MouseButtons.Left, cx + fromX, cy - fromDy);
+            Mouse(f, "Up", MouseButtons.Left, cx + toX, cy - toDy);
         }
+
+        static void Mouse(frmMain f, string what, MouseButtons button, float x, float y) =>
+            typeof(Control).GetMethod("OnMouse" + what, Any).Invoke(f.picMain, new object[] { new MouseEventArgs(button, 1, (int)Math.Round(x), (int)Math.Round(y), 0) });
 
         /// <summary>
         /// Draws both zones from 45° to 135°, saves the project, starts a new one, draws the
@@ -124,9 +127,6 @@ namespace RALTAVEL.Tests
             Assert.True(opened.pfProtectZone1[aside].IsEmpty);
             Assert.True(opened.pfProtectZone1[right].IsEmpty);
         }
-
-        static void Mouse(frmMain f, string what, MouseButtons button, float x, float y) =>
-            typeof(Control).GetMethod("OnMouse" + what, Any).Invoke(f.picMain, new object[] { new MouseEventArgs(button, 1, (int)Math.Round(x), (int)Math.Round(y), 0) });
 
         /// <summary>
         /// Selects the points around the top of a drawn sector with a box first dragged past its
