@@ -1527,7 +1527,8 @@ namespace RALTAVEL
                     }
                 }
 
-                // These lines run only when the loop exits normally, not after either catch below.
+                // These lines run when the loop exits normally; the general catch below repeats
+                // them, the ThreadAbortException catch does not.
                 strRadarSerialPortName = "";
                 serialPort1.Close();
             }
@@ -1535,6 +1536,8 @@ namespace RALTAVEL
             { }
             catch (Exception ex)
             {
+                strRadarSerialPortName = "";
+                serialPort1.Close();
                 // Any other exception has its message shown on the UI thread, and then the thread
                 // ends with iCommunictionMode unchanged.
                 myDelegateWithoutParameter = delegate ()

@@ -611,6 +611,7 @@ namespace RALTAVEL
                     {
                         RadarSerialPortName = "";
                     }
+                serialPort1.Close();
                  myDelegateWithoutParameter = delegate
                  {
                      MessageBox.Show(ex.Message);
