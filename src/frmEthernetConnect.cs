@@ -585,7 +585,13 @@ namespace RALTAVEL
                     this.progressBarFind.Style = System.Windows.Forms.ProgressBarStyle.Blocks;
                     MessageBox.Show("IP修改失败！");
                 };
-                this.Invoke(myDelegateWithoutParameter);
+                try
+                {
+                    this.Invoke(myDelegateWithoutParameter);
+                }
+                catch
+                {
+                }
                 bDoing = false;
             }
         }
