@@ -257,10 +257,15 @@ namespace RALTAVEL
                             tbWidth.Focus();
                             return;
                         }
-                        // Rejects the input only when both the distance and the angle are zero.
+                        // Rejects the input when both the distance and the angle are zero.
                         if (dPolarDistance == 0 && dAngle == 0)
                         {
                             MessageBox.Show("极坐标输入错误，请重新输入！");
+                            return;
+                        }
+                        if (dPolarDistance < 50)
+                        {
+                            MessageBox.Show("边界距离必须大于50MM！");
                             return;
                         }
                         if (MainFrmPE.iFieldSelected == 0)
@@ -351,10 +356,9 @@ namespace RALTAVEL
                     hr.Selected = true;
 
                     //更换原有编号
-                    int sel = listView1.Items.IndexOf(listView1.SelectedItems[0]);
                     for (int i = 0; i < listView1.Items.Count;i ++)
                     {
-                        if(i == sel)
+                        if(listView1.Items[i] == listView1.SelectedItems[0])
                         {
                             continue;
                         }
@@ -497,6 +501,11 @@ namespace RALTAVEL
                         if (dPolarDistance == 0 && dAngle == 0)
                         {
                             MessageBox.Show("极坐标输入错误，请重新输入！");
+                            return;
+                        }
+                        if (dPolarDistance < 50)
+                        {
+                            MessageBox.Show("边界距离必须大于50MM！");
                             return;
                         }
                         if (MainFrmPE.iFieldSelected == 0)
