@@ -53,7 +53,9 @@ namespace RALTAVEL
                     Application.DoEvents();
                 }
 
-                ps = psUpdate;
+                // A cancelled or failed read keeps the current project, which is shown again below.
+                if (bDone)
+                    ps = psUpdate;
 
                 GetConfiguration(ps);
 
