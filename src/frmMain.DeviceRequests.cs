@@ -123,6 +123,7 @@ namespace RALTAVEL
                 bsnd[5] = 0x00;
                 bsnd[8] = 0x01;
                 bsnd[9] = 0x02;
+                Array.Clear(bsnd, 10, 72);
                 // The model number fills bytes 10-49. It takes at most 40 characters and stops at
                 // the first '\0'. Each char keeps only its low 8 bits.
                 for (int i = 0; i < ModelNumber.Length; i++)
@@ -574,7 +575,7 @@ namespace RALTAVEL
                 bsnd[1] = 0x5A;
                 bsnd[2] = 0xA5;
                 bsnd[3] = 0xAA;
-                bsnd[4] = 0x04;
+                bsnd[4] = 0x10;
                 bsnd[5] = 0x00;
                 bsnd[8] = 0x04;
                 bsnd[9] = 0x01;
@@ -939,7 +940,7 @@ namespace RALTAVEL
                 bsnd[16] = (byte)(this.SampleCount >> 16);
                 bsnd[17] = (byte)(this.SampleCount >> 24);
                 UInt16 tmp = 0;
-                for (int j = 8; j < 10; j++)
+                for (int j = 8; j < 18; j++)
                 {
                     tmp += bsnd[j];
                 }
@@ -1034,7 +1035,7 @@ namespace RALTAVEL
                 bsnd[13] = (byte)(this.MotorSpeedPar >> 24);
                 // The angle resolution is sent as thousandths, truncated toward zero. For example,
                 // 0.25 becomes 250 and goes out as FA 00 00 00.
-                bsnd[14] = (byte)(AngleResolutionPar * 1000d);
+                bsnd[14] = (byte)(int)(AngleResolutionPar * 1000d);
                 bsnd[15] = (byte)((int)(AngleResolutionPar * 1000d) >> 8);
                 bsnd[16] = (byte)((int)(AngleResolutionPar * 1000d) >> 16);
                 bsnd[17] = (byte)((int)(AngleResolutionPar * 1000d) >> 24);
