@@ -292,6 +292,10 @@ namespace RALTAVEL
             }
             catch
             {
+                // A reply that cannot be handled ends the transfer as a communication failure.
+                bOverTime = true;
+                iCommunictionMode = 2;
+                tcpFrame.Initialize();
                 
             }
         }
@@ -538,7 +542,8 @@ namespace RALTAVEL
                 }else if(tcpFrame.CmdType == 8 && tcpFrame.SubCmdType == 3)
                 {
                     // Exactly DetectZones.Length bytes are copied, so Data must hold at least that
-                    // many. Otherwise Array.Copy throws and the read does not finish.
+                    // many. Otherwise Array.Copy throws and the read ends as a communication
+                    // failure.
                     Array.Copy(tcpFrame.Data, psUpdate.DetectZones, psUpdate.DetectZones.Length);
                     ReadHandRailsSettings();
                 }
@@ -551,6 +556,9 @@ namespace RALTAVEL
             }
             catch
             {
+                bOverTime = true;
+                iCommunictionMode = 2;
+                tcpFrame.Initialize();
 
 
             }
@@ -799,6 +807,9 @@ namespace RALTAVEL
             }
             catch
             {
+                bOverTime = true;
+                iCommunictionMode = 2;
+                tcpFrame.Initialize();
             }
         }
 
