@@ -562,7 +562,7 @@ namespace RALTAVEL
         {
             if (strf != "")
             {
-                FileStream fs = new FileStream(strfile, FileMode.Create, FileAccess.Write, FileShare.None);
+                FileStream fs = new FileStream(strf, FileMode.Create, FileAccess.Write, FileShare.None);
                 BinaryFormatter formatter = new BinaryFormatter();
                 formatter.Serialize(fs, ps);
                 fs.Close();
