@@ -81,8 +81,8 @@ namespace RALTAVEL
                         {
                             // Polar to Cartesian. The beam angle in degrees is i × resolution −
                             // start angle; with resolution 0.5 and start 45, point 90 lies at 0°.
-                            ptsScan[i].X = (float)(iRecvScanData[i] * Math.Cos(((i * Program.dAngleResolutionM - Program.dStartAngle) * Math.PI) / 180));
-                            ptsScan[i].Y = (float)(iRecvScanData[i] * Math.Sin(((i * Program.dAngleResolutionM - Program.dStartAngle) * Math.PI) / 180));
+                            ptsScanM[i].X = (float)(iRecvScanData[i] * Math.Cos(((i * Program.dAngleResolutionM - Program.dStartAngle) * Math.PI) / 180));
+                            ptsScanM[i].Y = (float)(iRecvScanData[i] * Math.Sin(((i * Program.dAngleResolutionM - Program.dStartAngle) * Math.PI) / 180));
                             // Three-segment intensity-to-grey mapping, giving 0..242 and meeting
                             // at 200. A value of 2500 maps to 100, 17000 to 200 + 12000/1200 =
                             // 210, and anything above 55000 to 242.
@@ -464,7 +464,7 @@ namespace RALTAVEL
 
                     // Each edge point is set to its boundary radius so the zone outline closes
                     // around the cut-out.
-                    if (hrBound[0].OrderIndex < Program.iPointCount)
+                    if (hrBound[0].OrderIndex >= 0 && hrBound[0].OrderIndex < Program.iPointCount)
                     {
                         fs.DefinedPolarRadiuss1[hrBound[0].OrderIndex] = (int)hrBound[0].PolarDistance;
                         fs.AllPolarRadiuss1[hrBound[0].OrderIndex] = (int)hrBound[0].PolarDistance;
