@@ -685,6 +685,8 @@ namespace RALTAVEL
             {
                 dAngel = getAngel(x, y);
                 PointF pRes = getPoint(dAngel, x, y);
+                if (pRes.IsEmpty)
+                    return;
                 // The angle is taken again from the returned point, because getPoint may have
                 // moved it onto an edge ray. The slot must match where the point was placed.
                 dAngel = getAngel(pRes.X, pRes.Y);

@@ -471,6 +471,8 @@ namespace RALTAVEL
                 // that is actually stored.
                 dAngel = getAngel(x, y);
                 PointF point = getPoint(dAngel, x, y);
+                if (point.IsEmpty)
+                    return;
                 dAngel = getAngel(point.X, point.Y);
                 int iAngleID = getAngleID(dAngel);
                 // Ids past the last field index but not beyond (360 - dStartAngle) /
