@@ -278,6 +278,7 @@ namespace RALTAVEL
                     if (ps.HandRails[i].Selected)
                     {
                         ps.HandRails.RemoveAt(i);
+                        bSaved = false;
                     }
                 }
             }
