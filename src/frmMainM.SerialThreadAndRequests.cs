@@ -59,7 +59,7 @@ namespace RALTAVEL
                                 iCount++;
                             }
                             iCount = 0;
-                            recvlen = serialPort1.Read(bDatasHaveRead, bCountHaveRead, 30000 - bCountHaveRead);
+                            recvlen = serialPort1.BytesToRead > 0 ? serialPort1.Read(bDatasHaveRead, bCountHaveRead, 30000 - bCountHaveRead) : 0;
                             bCountHaveRead = bCountHaveRead + recvlen;
                             SerialPortTcpDataHandle(bDatasHaveRead, ref bCountHaveRead, tcpFrame);
                             if (tcpFrame.RecvAll == true)
@@ -126,6 +126,7 @@ namespace RALTAVEL
                                         };
                                         this.Invoke(myDelegateWithoutParameter);
                                     }
+                                    tcpFrame.Initialize();
                                 }
                             }
                             break;
@@ -141,7 +142,7 @@ namespace RALTAVEL
                                 recvlen = serialPort1.BytesToRead;
                             }
                             iCount = 0;
-                            recvlen = serialPort1.Read(bDatasHaveRead, bCountHaveRead, 30000 - bCountHaveRead);
+                            recvlen = serialPort1.BytesToRead > 0 ? serialPort1.Read(bDatasHaveRead, bCountHaveRead, 30000 - bCountHaveRead) : 0;
                             bCountHaveRead = bCountHaveRead + recvlen;
                             SerialPortTcpDataHandle(bDatasHaveRead, ref bCountHaveRead, tcpFrame);
                             if (tcpFrame.RecvAll == true)
@@ -190,7 +191,7 @@ namespace RALTAVEL
                                 recvlen = serialPort1.BytesToRead;
                             }
                             iCount = 0;
-                            recvlen = serialPort1.Read(bDatasHaveRead, bCountHaveRead, 30000 - bCountHaveRead);
+                            recvlen = serialPort1.BytesToRead > 0 ? serialPort1.Read(bDatasHaveRead, bCountHaveRead, 30000 - bCountHaveRead) : 0;
                             bCountHaveRead = bCountHaveRead + recvlen;
                             SerialPortTcpDataHandle(bDatasHaveRead, ref bCountHaveRead, tcpFrame);
                             if (tcpFrame.RecvAll == true)
@@ -242,7 +243,7 @@ namespace RALTAVEL
                                 recvlen = serialPort1.BytesToRead;
                             }
                             iCount = 0;
-                            recvlen = serialPort1.Read(bDatasHaveRead, bCountHaveRead, 30000 - bCountHaveRead);
+                            recvlen = serialPort1.BytesToRead > 0 ? serialPort1.Read(bDatasHaveRead, bCountHaveRead, 30000 - bCountHaveRead) : 0;
                             bCountHaveRead = bCountHaveRead + recvlen;
                             SerialPortTcpDataHandle(bDatasHaveRead, ref bCountHaveRead, tcpFrame);
                             if (tcpFrame.RecvAll == true)
@@ -286,7 +287,7 @@ namespace RALTAVEL
                                 recvlen = serialPort1.BytesToRead;
                             }
                             iCount = 0;
-                            recvlen = serialPort1.Read(bDatasHaveRead, bCountHaveRead, 30000 - bCountHaveRead);
+                            recvlen = serialPort1.BytesToRead > 0 ? serialPort1.Read(bDatasHaveRead, bCountHaveRead, 30000 - bCountHaveRead) : 0;
                             bCountHaveRead = bCountHaveRead + recvlen;
                             SerialPortTcpDataHandle(bDatasHaveRead, ref bCountHaveRead, tcpFrame);
                             if (tcpFrame.RecvAll == true)
@@ -338,7 +339,7 @@ namespace RALTAVEL
                                 recvlen = serialPort1.BytesToRead;
                             }
                             iCount = 0;
-                            recvlen = serialPort1.Read(bDatasHaveRead, bCountHaveRead, 30000 - bCountHaveRead);
+                            recvlen = serialPort1.BytesToRead > 0 ? serialPort1.Read(bDatasHaveRead, bCountHaveRead, 30000 - bCountHaveRead) : 0;
                             bCountHaveRead = bCountHaveRead + recvlen;
                             SerialPortTcpDataHandle(bDatasHaveRead, ref bCountHaveRead, tcpFrame);
                             if (tcpFrame.RecvAll == true)
@@ -376,7 +377,7 @@ namespace RALTAVEL
                                 recvlen = serialPort1.BytesToRead;
                             }
                             iCount = 0;
-                            recvlen = serialPort1.Read(bDatasHaveRead, bCountHaveRead, 30000 - bCountHaveRead);
+                            recvlen = serialPort1.BytesToRead > 0 ? serialPort1.Read(bDatasHaveRead, bCountHaveRead, 30000 - bCountHaveRead) : 0;
                             bCountHaveRead = bCountHaveRead + recvlen;
                             SerialPortTcpDataHandle(bDatasHaveRead, ref bCountHaveRead, tcpFrame);
                             if (tcpFrame.RecvAll == true)
@@ -430,7 +431,7 @@ namespace RALTAVEL
                                 recvlen = serialPort1.BytesToRead;
                             }
                             iCount = 0;
-                            recvlen = serialPort1.Read(bDatasHaveRead, bCountHaveRead, 30000 - bCountHaveRead);
+                            recvlen = serialPort1.BytesToRead > 0 ? serialPort1.Read(bDatasHaveRead, bCountHaveRead, 30000 - bCountHaveRead) : 0;
                             bCountHaveRead = bCountHaveRead + recvlen;
                             SerialPortTcpDataHandle(bDatasHaveRead, ref bCountHaveRead, tcpFrame);
                             if (tcpFrame.RecvAll == true)
@@ -1102,7 +1103,7 @@ namespace RALTAVEL
                 bsnd[1] = 0x5a;
                 bsnd[2] = 0xa5;
                 bsnd[3] = 0xaa;
-                bsnd[4] = 4;
+                bsnd[4] = 16;
                 bsnd[5] = 0x00;
                 bsnd[8] = 0x04;
                 bsnd[9] = 0x01;
