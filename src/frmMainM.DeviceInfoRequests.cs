@@ -195,6 +195,7 @@ namespace RALTAVEL
                 bsnd[9] = 0x02;
                 // The model is copied until a zero char or iInfoDevTypeBit chars, whichever comes
                 // first. Each char keeps only its low 8 bits.
+                Array.Clear(bsnd, 10, iInfoDevTypeBit);
                 for (int i = 0; i < ModelNumber.Length; i++)
                 {
                     if (ModelNumber[i] == 0) break;
@@ -202,6 +203,7 @@ namespace RALTAVEL
                     bsnd[10 + i] = (byte)ModelNumber[i];
                 }
                 // The serial number starts at byte 50 and is capped at 32 chars.
+                Array.Clear(bsnd, 50, 32);
                 for (int i = 0; i < SN.Length; i++)
                 {
                     if (SN[i] == 0) break;
