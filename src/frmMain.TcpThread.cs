@@ -34,7 +34,7 @@ namespace RALTAVEL
                 // RecvData keeps unparsed bytes between passes. 30000 is both its size and the
                 // limit used in every Receive call below.
                 byte[] RecvData = new byte[30000];  //接收数据包备份
-                int iRecvLength = 0, iCountRec = 0;
+                int iRecvLength = -1, iCountRec = 0;
 
                 // Frame state is reset before connecting, so nothing left from an earlier session
                 // is taken as a reply.
@@ -54,6 +54,8 @@ namespace RALTAVEL
 
                 while (!bBreak)
                 {
+                    // A Receive that gives 0 bytes means the device closed the connection.
+                    if (iRecvLength == 0) break;
                     // iSendCount counts every pass, including passes that got only part of a
                     // frame. Idle resets it.
                     iSendCount++;
@@ -444,7 +446,7 @@ namespace RALTAVEL
                                         myDelegateWithoutParameter = () => 
                                         {
                                             InitTools();
-                                            MessageBox.Show("读取数据成功！");
+                                            MessageBox.Show("读取数据成功！\n" + strTemp);
                                         };
                                     }
                                     else

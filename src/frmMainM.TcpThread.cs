@@ -23,7 +23,7 @@ namespace RALTAVEL
                 bool bBreak = false;
                 byte[] TcpData = new byte[30000];
                 int TcpRecvLen = 0;
-                int tempLen = 0;
+                int tempLen = -1;
                 tcpFrame.Initialize();
                 tcpClient.Connect(CurrentIP[0].ToString() + "." + CurrentIP[1].ToString() + "." + CurrentIP[2].ToString() + "." + CurrentIP[3].ToString(), 1002);
                 TcpSocket = tcpClient.Client;
@@ -33,6 +33,7 @@ namespace RALTAVEL
                 string DisplayInfo = "";
                 while (!bBreak)
                 {
+                    if (tempLen == 0) break;
                     iSendCount++;
                     switch (iCommunictionMode)
                     {
@@ -375,7 +376,7 @@ namespace RALTAVEL
                                         myDelegateWithoutParameter = delegate ()
                                         {
                                             InitTools();
-                                            MessageBox.Show("读取数据成功！");
+                                            MessageBox.Show("读取数据成功！\n" + temp);
                                         };
 
                                     }
