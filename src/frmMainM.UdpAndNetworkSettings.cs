@@ -348,7 +348,7 @@ namespace RALTAVEL
                 bsnd[17] = (byte)((SampleCount >> 24) & 0xff);
 
                 UInt16 iTmp = 0;
-                for (int i = 8; i < 10; i++)
+                for (int i = 8; i < 18; i++)
                 {
                     iTmp += bsnd[i];
                 }
