@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
@@ -68,6 +69,19 @@ namespace RALTAVEL.Tests
             Program.iPointCountM = countM;
         }
 
+        /// <summary>
+        /// Opens a 2027DE window and connects it to 127.0.0.1 as tsbConnect_Click does once
+        /// frmEthernetConnect has chosen the device.
+        /// </summary>
+        void Connect()
+        {
+            Open("RALTAVEL-2027DE").iCommunicationSelection = 1;
+            new byte[] { 127, 0, 0, 1 }.CopyTo(f.CurrentIP, 0);
+            typeof(frmMainM).GetField("tcpClient", Any).SetValue(f, new TcpClient());
+            f.threadReceiveAndSend = new Thread(() => Call(f, "ReceiveAndSendThreadTcp")) { IsBackground = true };
+            f.threadReceiveAndSend.Start();
+        }
+
         [Fact]
         public void AChangeFromA27DeToA36DeModelRepaintsWithoutAnError()
         {
@@ -84,12 +98,7 @@ namespace RALTAVEL.Tests
             {
                 try
                 {
-                    // Connects as tsbConnect_Click does once frmEthernetConnect has chosen the device.
-                    Open("RALTAVEL-2027DE").iCommunicationSelection = 1;
-                    new byte[] { 127, 0, 0, 1 }.CopyTo(f.CurrentIP, 0);
-                    typeof(frmMainM).GetField("tcpClient", Any).SetValue(f, new TcpClient());
-                    f.threadReceiveAndSend = new Thread(() => Call(f, "ReceiveAndSendThreadTcp")) { IsBackground = true };
-                    f.threadReceiveAndSend.Start();
+                    Connect();
                     Until(() => f.iCommunictionMode == 2);
 
                     f.ps.devicePars.MotorSpeed = 20;
@@ -109,6 +118,27 @@ namespace RALTAVEL.Tests
                     Until(() => !f.threadReceiveAndSend.IsAlive);
                     device.Kill();
                 }
+            }
+        }
+
+        /// <summary>
+        /// A device that closes the connection instead of answering ends the receive loop.
+        /// </summary>
+        [Fact]
+        public void AConnectionClosedByTheDeviceEndsTheReceiveLoop()
+        {
+            TcpListener device = new TcpListener(IPAddress.Loopback, 1002);
+            device.Start();
+            try
+            {
+                Connect();
+                // The handshake is read first, so the close ends the connection in order.
+                using (TcpClient link = device.AcceptTcpClient()) link.GetStream().Read(new byte[10], 0, 10);
+                Until(() => !f.threadReceiveAndSend.IsAlive);
+            }
+            finally
+            {
+                device.Stop();
             }
         }
 

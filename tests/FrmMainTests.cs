@@ -159,6 +159,86 @@ namespace RALTAVEL.Tests
             }
         }
 
+        /// <summary>
+        /// No device answers, so the read waits until its progress window, once shown, is closed,
+        /// which cancels it; the drawn zone stays in the project. A timer closes the windows, as
+        /// they run in the read's own message loops.
+        /// </summary>
+        [Fact]
+        public void ACancelledDeviceReadKeepsTheProject()
+        {
+            frmMain f = new frmMain("RALTAVEL-0827BP");
+            try
+            {
+                f.Show();
+                Pie(f, "tsbProtectField", 100, 100, -100, 100);
+                int up = (int)(135 / Program.dAngleResolution);
+                PointF drawn = ((FieldSet)f.ps.alFieldSets[0]).pfProtectZone1[up];
+                var closer = new Timer { Interval = 100 };
+                closer.Tick += (s, e) =>
+                {
+                    foreach (Form d in Application.OpenForms)
+                        if (d.Modal && f.bShow) { d.Close(); return; }
+                };
+                closer.Start();
+                typeof(frmMain).GetMethod("tsbUpload_Click", Any).Invoke(f, new object[] { null, EventArgs.Empty });
+                while (((System.Threading.Thread)Get(f, "thdSub")).IsAlive) Application.DoEvents();
+                closer.Dispose();
+                Assert.Equal(drawn, ((FieldSet)f.ps.alFieldSets[0]).pfProtectZone1[up]);
+            }
+            finally
+            {
+                CloseSaved(f);
+            }
+        }
+
+        /// <summary>
+        /// A click inside the dead radius with the line tool places no point and clears none.
+        /// </summary>
+        [Fact]
+        public void ALineClickInsideTheDeadRadiusKeepsTheZone()
+        {
+            frmMain f = new frmMain("RALTAVEL-0827BP");
+            try
+            {
+                f.Show();
+                Pie(f, "tsbProtectField", 100, 0, -100, 0);
+                Func<int> points = () => ((PointF[])Get(f, "pProtectField")).Count(p => !p.IsEmpty);
+                int drawn = points();
+                ((ToolStripButton)Get(f, "tsbLine")).PerformClick();
+                Mouse(f, "Down", MouseButtons.Left, f.picMain.Width / 2, f.picMain.Height - 200);
+                Assert.Equal(drawn, points());
+            }
+            finally
+            {
+                CloseSaved(f);
+            }
+        }
+
+        /// <summary>
+        /// A rail at point 0 reaches below the scan; the rail after it is still cut out of the
+        /// protective zone.
+        /// </summary>
+        [Fact]
+        public void ClippingWithARailAtTheStartStillClipsTheRailsAfterIt()
+        {
+            frmMain f = new frmMain("RALTAVEL-0827BP");
+            try
+            {
+                f.Show();
+                Pie(f, "tsbProtectField", 100, 100, -100, 100);
+                int up = (int)(135 / Program.dAngleResolution);
+                f.ps.HandRails.Add(new HandRail { OrderIndex = 0, PolarDistance = 2000, Width = 50 });
+                f.ps.HandRails.Add(new HandRail { OrderIndex = up, PolarDistance = 2000, Width = 50 });
+                typeof(frmMain).GetMethod("tsbClipProtectZoneWithHandRails_Click", Any).Invoke(f, new object[] { null, EventArgs.Empty });
+                Assert.True(((FieldSet)Get(f, "fsCurrent")).pfProtectZone1[up].IsEmpty);
+            }
+            finally
+            {
+                CloseSaved(f);
+            }
+        }
+
         [Fact]
         public void SavingAfterAFailedOpenWritesAProjectThatOpens()
         {
@@ -177,6 +257,36 @@ namespace RALTAVEL.Tests
             {
                 CloseSaved(f);
                 File.Delete(file);
+            }
+        }
+
+        /// <summary>
+        /// Editing the last of three rails onto the index of the first replaces the first; the
+        /// edited row stays in the dialog's list.
+        /// </summary>
+        [Fact]
+        public void AHandRailEditedOntoTheIndexOfAnEarlierRailReplacesIt()
+        {
+            frmMain f = new frmMain("RALTAVEL-0827BP");
+            frmHandRail d = new frmHandRail(f);
+            try
+            {
+                f.Show();
+                foreach (int i in new[] { 100, 200, 300 })
+                    f.ps.HandRails.Add(new HandRail { OrderIndex = i, PolarDistance = 3000, Width = 50 });
+                d.Show(f);
+                Func<string, object> field = name => typeof(frmHandRail).GetField(name, Any).GetValue(d);
+                ListView rows = (ListView)field("listView1");
+                rows.Items[2].Selected = true;
+                ((TextBox)field("tbA")).Text = "-33";   // point 100
+                typeof(frmHandRail).GetMethod("btSave_Click", Any).Invoke(d, new object[] { null, EventArgs.Empty });
+                Assert.Equal(new[] { "100", "200" }, rows.Items.Cast<ListViewItem>().Select(r => r.Text));
+                Assert.Equal(new[] { 100, 200 }, f.ps.HandRails.Select(r => r.OrderIndex));
+            }
+            finally
+            {
+                d.Close();
+                CloseSaved(f);
             }
         }
 
