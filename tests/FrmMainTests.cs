@@ -15,7 +15,7 @@ namespace RALTAVEL.Tests
 
         static object Get(frmMain f, string name) => typeof(frmMain).GetField(name, Any).GetValue(f);
         static void Set(frmMain f, string name, object value) => typeof(frmMain).GetField(name, Any).SetValue(f, value);
-        static void Call(frmMain f, string name) => typeof(frmMain).GetMethod(name, Any).Invoke(f, null);
+        static void Call(frmMain f, string name, params object[] args) => typeof(frmMain).GetMethod(name, Any).Invoke(f, args);
 
         /// <summary>
         /// Runs the job and closes each modal window that it opens; returns those windows.
@@ -32,6 +32,23 @@ namespace RALTAVEL.Tests
             try { job(); }
             finally { Application.Idle -= close; }
             return shown;
+        }
+
+        /// <summary>
+        /// Opens a 0827BP window, runs the job on it and closes the window as saved.
+        /// </summary>
+        static void WithWindow(Action<frmMain> job)
+        {
+            frmMain f = new frmMain("RALTAVEL-0827BP");
+            try
+            {
+                f.Show();
+                job(f);
+            }
+            finally
+            {
+                CloseSaved(f);
+            }
         }
 
         /// <summary>
@@ -135,10 +152,8 @@ namespace RALTAVEL.Tests
         [Fact]
         public void DraggingSelectedPointsAlongTheZoneKeepsEveryPoint()
         {
-            frmMain f = new frmMain("RALTAVEL-0827BP");
-            try
+            WithWindow(f =>
             {
-                f.Show();
                 Pie(f, "tsbProtectField", 100, 100, -100, 100);
                 PointF top = ((PointF[])Get(f, "pProtectField"))[(int)(135 / Program.dAngleResolution)];
                 ((ToolStripButton)Get(f, "tsbSelect")).PerformClick();
@@ -152,11 +167,7 @@ namespace RALTAVEL.Tests
                 Assert.True(f.alSelected.Count > 20);
                 PointF[] field = (PointF[])Get(f, "pProtectField");
                 Assert.All(f.alSelected.Cast<Selectedpoint>(), sp => Assert.False(field[sp.id].IsEmpty));
-            }
-            finally
-            {
-                CloseSaved(f);
-            }
+            });
         }
 
         /// <summary>
@@ -167,10 +178,8 @@ namespace RALTAVEL.Tests
         [Fact]
         public void ACancelledDeviceReadKeepsTheProject()
         {
-            frmMain f = new frmMain("RALTAVEL-0827BP");
-            try
+            WithWindow(f =>
             {
-                f.Show();
                 Pie(f, "tsbProtectField", 100, 100, -100, 100);
                 int up = (int)(135 / Program.dAngleResolution);
                 PointF drawn = ((FieldSet)f.ps.alFieldSets[0]).pfProtectZone1[up];
@@ -181,15 +190,11 @@ namespace RALTAVEL.Tests
                         if (d.Modal && f.bShow) { d.Close(); return; }
                 };
                 closer.Start();
-                typeof(frmMain).GetMethod("tsbUpload_Click", Any).Invoke(f, new object[] { null, EventArgs.Empty });
+                Call(f, "tsbUpload_Click", null, EventArgs.Empty);
                 while (((System.Threading.Thread)Get(f, "thdSub")).IsAlive) Application.DoEvents();
                 closer.Dispose();
                 Assert.Equal(drawn, ((FieldSet)f.ps.alFieldSets[0]).pfProtectZone1[up]);
-            }
-            finally
-            {
-                CloseSaved(f);
-            }
+            });
         }
 
         /// <summary>
@@ -198,21 +203,15 @@ namespace RALTAVEL.Tests
         [Fact]
         public void ALineClickInsideTheDeadRadiusKeepsTheZone()
         {
-            frmMain f = new frmMain("RALTAVEL-0827BP");
-            try
+            WithWindow(f =>
             {
-                f.Show();
                 Pie(f, "tsbProtectField", 100, 0, -100, 0);
                 Func<int> points = () => ((PointF[])Get(f, "pProtectField")).Count(p => !p.IsEmpty);
                 int drawn = points();
                 ((ToolStripButton)Get(f, "tsbLine")).PerformClick();
                 Mouse(f, "Down", MouseButtons.Left, f.picMain.Width / 2, f.picMain.Height - 200);
                 Assert.Equal(drawn, points());
-            }
-            finally
-            {
-                CloseSaved(f);
-            }
+            });
         }
 
         /// <summary>
@@ -222,21 +221,15 @@ namespace RALTAVEL.Tests
         [Fact]
         public void ClippingWithARailAtTheStartStillClipsTheRailsAfterIt()
         {
-            frmMain f = new frmMain("RALTAVEL-0827BP");
-            try
+            WithWindow(f =>
             {
-                f.Show();
                 Pie(f, "tsbProtectField", 100, 100, -100, 100);
                 int up = (int)(135 / Program.dAngleResolution);
                 f.ps.HandRails.Add(new HandRail { OrderIndex = 0, PolarDistance = 2000, Width = 50 });
                 f.ps.HandRails.Add(new HandRail { OrderIndex = up, PolarDistance = 2000, Width = 50 });
-                typeof(frmMain).GetMethod("tsbClipProtectZoneWithHandRails_Click", Any).Invoke(f, new object[] { null, EventArgs.Empty });
+                Call(f, "tsbClipProtectZoneWithHandRails_Click", null, EventArgs.Empty);
                 Assert.True(((FieldSet)Get(f, "fsCurrent")).pfProtectZone1[up].IsEmpty);
-            }
-            finally
-            {
-                CloseSaved(f);
-            }
+            });
         }
 
         [Fact]
@@ -267,11 +260,9 @@ namespace RALTAVEL.Tests
         [Fact]
         public void AHandRailEditedOntoTheIndexOfAnEarlierRailReplacesIt()
         {
-            frmMain f = new frmMain("RALTAVEL-0827BP");
-            frmHandRail d = new frmHandRail(f);
-            try
+            WithWindow(f =>
             {
-                f.Show();
+                frmHandRail d = new frmHandRail(f);
                 foreach (int i in new[] { 100, 200, 300 })
                     f.ps.HandRails.Add(new HandRail { OrderIndex = i, PolarDistance = 3000, Width = 50 });
                 d.Show(f);
@@ -282,21 +273,15 @@ namespace RALTAVEL.Tests
                 typeof(frmHandRail).GetMethod("btSave_Click", Any).Invoke(d, new object[] { null, EventArgs.Empty });
                 Assert.Equal(new[] { "100", "200" }, rows.Items.Cast<ListViewItem>().Select(r => r.Text));
                 Assert.Equal(new[] { 100, 200 }, f.ps.HandRails.Select(r => r.OrderIndex));
-            }
-            finally
-            {
                 d.Close();
-                CloseSaved(f);
-            }
+            });
         }
 
         [Fact]
         public void HandRailsAndSpeedResolutionOpenTheirDialogsOnTheWindow()
         {
-            frmMain f = new frmMain("RALTAVEL-0827BP");
-            try
+            WithWindow(f =>
             {
-                f.Show();
                 List<Form> dialogs = ClosingModals(() =>
                 {
                     ((ToolStripButton)Get(f, "tsbHandRails")).PerformClick();
@@ -304,11 +289,7 @@ namespace RALTAVEL.Tests
                 });
                 Assert.Collection(dialogs, d => Assert.IsType<frmHandRail>(d), d => Assert.IsType<frmMotorSpeedAngleResolution>(d));
                 Assert.All(dialogs, d => Assert.Same(f, d.Owner));
-            }
-            finally
-            {
-                CloseSaved(f);
-            }
+            });
         }
     }
 }
