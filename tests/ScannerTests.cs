@@ -48,11 +48,12 @@ namespace RALTAVEL.Tests
                 {
                     var f = new frmMain(model);
                     Exception failure = null;
+                    int closed = 0;
                     var boxes = new System.Windows.Forms.Timer { Interval = 100 };
                     boxes.Tick += (s, e) =>
                     {
                         for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
-                            if (Application.OpenForms[i] != f) Application.OpenForms[i].Close();
+                            if (Application.OpenForms[i] != f) { Application.OpenForms[i].Close(); closed++; }
                     };
                     f.Shown += (s, e) => new Thread(() =>
                     {
@@ -67,7 +68,9 @@ namespace RALTAVEL.Tests
                                 f.threadReceiveAndSend = new Thread(() => Call(f, "ReceiveAndSendThreadTcp")) { IsBackground = true };
                                 f.threadReceiveAndSend.Start();
                             }));
-                            Wait(() => f.iCommunictionMode == 2);
+                            // The job starts once the connect box is closed, so that its
+                            // calls do not run inside that box's message loop.
+                            Wait(() => f.iCommunictionMode == 2 && closed > 0);
                             job(f);
                         }
                         catch (Exception ex) { failure = ex; }
