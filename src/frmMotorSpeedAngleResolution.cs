@@ -470,12 +470,14 @@ namespace RALTAVEL
                 fppe.iCommunictionMode = 17;
                 fppe.ReadDevicePars();
 
+                // The group stays disabled while the loop waits, so neither button can start
+                // another exchange over this one.
+                groupBox7.Enabled = false;
                 // No timeout here. The loop ends only when fppe sets bDone.
                 while (!fppe.bDone)
                 {
                     System.Threading.Thread.Sleep(10);
-                    // DoEvents keeps the window responsive while waiting, so other handlers on
-                    // this form, including these buttons, can run before the loop ends.
+                    // DoEvents keeps the window responsive while waiting.
                     Application.DoEvents();
                 }
                 // The read fills fppe's MotorSpeedPar and AngleResolutionPar; only after bDone, so
@@ -488,6 +490,7 @@ namespace RALTAVEL
                 MessageBox.Show("读取设备参数成功！");
             }
             catch { }
+            finally { groupBox7.Enabled = true; }
         }
 
         /// <summary>
@@ -505,6 +508,7 @@ namespace RALTAVEL
                 fppe.AngleResolutionPar = fppe.ps.devicePars.AngleResolution;
                 fppe.WriteDevicePars();
 
+                groupBox7.Enabled = false;
                 while (!fppe.bDone)
                 {
                     System.Threading.Thread.Sleep(10);
@@ -516,6 +520,7 @@ namespace RALTAVEL
                 MessageBox.Show("修改设备参数成功！");
             }
             catch { }
+            finally { groupBox7.Enabled = true; }
         }
 
         private IContainer components = null;

@@ -153,7 +153,15 @@ namespace RALTAVEL.Tests
                 };
                 choose(speed, "50HZ");
                 choose(resolution, "0.240");
+                // While the write waits for its reply, the read button cannot be pressed.
+                var read = (Button)typeof(frmMotorSpeedAngleResolution).GetField("bnReadDevicePars", Members).GetValue(dialog);
+                bool? readable = null;
+                var waiting = new System.Windows.Forms.Timer { Interval = 1 };
+                waiting.Tick += (s, e) => { readable = readable ?? read.Enabled; };
+                waiting.Start();
                 Call(dialog, "bnWriteDevicePars_Click", null, EventArgs.Empty);
+                waiting.Dispose();
+                Assert.False(readable);
                 choose(speed, "10HZ");
                 choose(resolution, "0.012");
                 Call(dialog, "bnReadDevicePars_Click", null, EventArgs.Empty);
