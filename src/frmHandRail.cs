@@ -615,12 +615,13 @@ namespace RALTAVEL
                     MainFrmPE.ps.HandRails.Sort(comparer);
  
                 }      
-            // The repaint happens only when Save gets this far. Every validation return and the
-            // swallowed exception skip it.
+            // The repaint happens only when Save gets this far. Every validation return and an
+            // exception skip it.
             MainFrmPE.picMain.Invalidate();
             }
             catch (Exception)
             {
+                MessageBox.Show("栏杆保存错误！");
             }
         }
         //选择成员变更
