@@ -247,7 +247,7 @@ namespace RALTAVEL
             {
                 // FileMode.Create truncates an existing file. There is no catch here: an open or
                 // serialize failure propagates to the caller and leaves bSaved as it was.
-                FileStream sFile = new FileStream(strfile, FileMode.Create, FileAccess.Write, FileShare.None);
+                FileStream sFile = new FileStream(strf, FileMode.Create, FileAccess.Write, FileShare.None);
                 BinaryFormatter bffile = new BinaryFormatter();
                 bffile.Serialize(sFile, ps);
                 sFile.Close();
@@ -586,7 +586,7 @@ namespace RALTAVEL
                             // The UTF-16 port name is stored right after the fixed-size part of
                             // the port broadcast structure, so the pointer is moved past that
                             // size. Only headers of type DBT_DEVTYP_PORT reach this read.
-                            string strPortName = Marshal.PtrToStringUni(new IntPtr(m.LParam.ToInt32() + Marshal.SizeOf(typeof(DEV_BROADCAST_PORT_Fixed))));
+                            string strPortName = Marshal.PtrToStringUni(new IntPtr(m.LParam.ToInt64() + Marshal.SizeOf(typeof(DEV_BROADCAST_PORT_Fixed))));
                             // SerialPort does not allow PortName to change while the port is open,
                             // so it is closed first. The newly arrived port is only named here,
                             // never opened.
