@@ -33,6 +33,9 @@ namespace RALTAVEL
                     return;
                 }
                 string sWarning = "";
+                // The project holds no network settings, so the device's address, mask and
+                // gateway are kept across InitialUserData.
+                byte[] ip = (byte[])CurrentIP.Clone(), mask = (byte[])CurrentSubNet.Clone(), gate = (byte[])DefaultNetGate.Clone();
                 if (ps.ModelNumber != psOpenFile.ModelNumber)
                 {
                     string sMessage;
@@ -50,6 +53,7 @@ namespace RALTAVEL
                     int icom = iCommunictionMode; InitialUserData(); iCommunictionMode = icom;
                     ps = psOpenFile;
                 }
+                CurrentIP = ip; CurrentSubNet = mask; DefaultNetGate = gate;
 
                 //获取系统配置信息
                 GetConfiguration(ps);

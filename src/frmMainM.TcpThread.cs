@@ -512,11 +512,12 @@ namespace RALTAVEL
                                             if (DialogResult.Yes == MessageBox.Show(this, DisplayInfo, "设备类型匹配提示！", MessageBoxButtons.YesNo, MessageBoxIcon.Warning))
                                             {
                                                 // The new model's geometry sizes the point arrays;
-                                                // the address connected to is kept.
+                                                // the address connected to, its mask and gateway
+                                                // are kept.
                                                 SetModelGeometry(ModelNumber);
-                                                byte[] ip = (byte[])CurrentIP.Clone();
+                                                byte[] ip = (byte[])CurrentIP.Clone(), mask = (byte[])CurrentSubNet.Clone(), gate = (byte[])DefaultNetGate.Clone();
                                                 InitialUserData();
-                                                CurrentIP = ip;
+                                                CurrentIP = ip; CurrentSubNet = mask; DefaultNetGate = gate;
                                                 ps.ModelNumber = ModelNumber;
                                                 GetConfiguration(ps);
                                                 AllViewWindowsRefresh();

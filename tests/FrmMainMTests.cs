@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -140,6 +141,24 @@ namespace RALTAVEL.Tests
             {
                 device.Stop();
             }
+        }
+
+        /// <summary>
+        /// Opening a project keeps the chosen device's address and mask.
+        /// </summary>
+        [Fact]
+        public void OpeningAProjectKeepsTheDeviceAddress()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "frmMainMProject.bin");
+            Open("RALTAVEL-2027DE");
+            new byte[] { 127, 0, 0, 1 }.CopyTo(f.CurrentIP, 0);
+            new byte[] { 255, 255, 0, 0 }.CopyTo(f.CurrentSubNet, 0);
+            typeof(frmMainM).GetField("strfile", Any).SetValue(f, file);
+            Call(f, "SaveToFile", file);
+            Call(f, "LoadProject");
+            File.Delete(file);
+            Assert.Equal(new byte[] { 127, 0, 0, 1 }, f.CurrentIP);
+            Assert.Equal(new byte[] { 255, 255, 0, 0 }, f.CurrentSubNet);
         }
 
         [Fact]
